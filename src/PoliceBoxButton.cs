@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class PoliceBoxButton : MonoBehaviour {
+
+	void OnMouseUp()
+	{
+		BattleManager.instance.PoliceBattleButton();
+		gameObject.SetActive(false);
+	}
+}
