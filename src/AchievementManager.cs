@@ -165,7 +165,7 @@ public class AchievementManager : MonoBehaviour {
 				case NativeAchievementType.RichMan:
 					// The coin threshold is tested through HasEnoughCoin rather than by reading
 					// the balance directly.
-					if (!_hasUnlockRichMan && GameData.HasEnoughCoin(100000)) {
+					if (!_hasUnlockRichMan && GameData.HasEnoughCoin(100000L)) {
 						SA.Common.Pattern.Singleton<GooglePlayManager>.Instance.UnlockAchievementById(this._richManAchievementID);
 						_hasUnlockRichMan = true;
 					}
@@ -320,7 +320,7 @@ public class AchievementManager : MonoBehaviour {
 					// Coin, revenue and gambling achievements submit nothing until their threshold
 					// is reached. Only count-based and level-based achievements report partial
 					// progress on iOS.
-					if (!_hasUnlockRichMan && GameData.HasEnoughCoin(100000)) {
+					if (!_hasUnlockRichMan && GameData.HasEnoughCoin(100000L)) {
 						GameCenterManager.SubmitAchievement(100, this._richManAchievementID, true);
 						_hasUnlockRichMan = true;
 					}

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.UI.Extensions;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine.UI;
-using AssemblyCSharp;
 
 public class EquipmentBoxData : MonoBehaviour {
 	public DataObject.UserItemEquipment data;
@@ -78,7 +77,7 @@ public class EquipmentBoxData : MonoBehaviour {
                 data.setIsNewItem(false);
                 MenuManager.instance.RefreshScrollRect();
             }
-            MenuManager.instance.detailBox.StartDetail((EquipmentType)MenuManager.instance.currentView, data.getId());
+            MenuManager.instance.detailBox.StartDetail((EquipmentType)(int)MenuManager.instance.currentView, data.getId());
         } else {
             if (data.getId() != 0) {
                 // A potion can be drunk only when its bonus timer has run out and at least one is
@@ -147,7 +146,7 @@ public class EquipmentBoxData : MonoBehaviour {
         GameData.setLocalEquipmentId (MenuManager.instance.currentView, data.getId ());
 		MenuManager.instance.RefreshScrollRect ();
 		BattleManager.instance.player.bodyNode.RefreshEquipment(data.getType());
-        if (data.getType() == EquipmentType.Weapon) {
+        if ((EquipmentType)(int)data.getType() == EquipmentType.Weapon) {
             BattleManager.instance.player.ChangePlayerWeapon();
         }
 		// Refreshed before ability and HP, since the bonuses feed into those values.

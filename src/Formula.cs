@@ -41,6 +41,12 @@ public class Formula
 		return _vector3;
 	}
 	
+	// Snaps a point down to the street level, y = 0.
+	public static Vector3 FixVector3YPosition( Vector3 in_vector3)
+	{
+		return FixVector3YPosition(in_vector3, 0f);
+	}
+	
 	public static Vector3 FixVector3ZPosition( Vector3 in_vector3, ObscuredFloat in_z)
 	{
 		Vector3 _vector3 = in_vector3;

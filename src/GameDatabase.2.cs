@@ -1,5 +1,4 @@
 using UnityEngine;
-using CodeStage.AntiCheat.Storage;
 using CodeStage.AntiCheat.ObscuredTypes;
 public partial class GameDatabase
 {

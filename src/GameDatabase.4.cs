@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
-using CodeStage.AntiCheat.Storage;
 using DataObject;
 
 public partial class GameDatabase  {
@@ -10,7 +9,6 @@ public partial class GameDatabase  {
 	//// 天赋数据
 	///////////////////////
 
-	public static Dictionary<ObscuredInt, TalentDatabase> talentMap;
 	/// <summary>
 	/// Fills talentMap, which must already be constructed, because this method never creates it.
 	/// Calling it a second time without clearing the map throws on the first Add, since id 0 is
@@ -242,7 +240,6 @@ public partial class GameDatabase  {
 	//// 副本建筑
 	//////////////////////////
 	
-	public static Dictionary<ObscuredInt, UndergroundBuildingDatabase> undergroundBuildingMap;
 	
 	/// <summary>
 	/// Fills undergroundBuildingMap, which must be created before this runs. A repeat call throws
@@ -336,7 +333,6 @@ public partial class GameDatabase  {
 /////装备特效数据
 //////////////////////////
 
-	public static Dictionary<ObscuredInt, EquirpmentSpecialEffectDatabase> equirpmentSpecialEffectMap;
 
 	/// <summary>
 	/// Fills equirpmentSpecialEffectMap, which must be created first. The type name is spelled
@@ -476,7 +472,6 @@ public partial class GameDatabase  {
 //// item道具数据表
 /// ///////////////
 
-	public static Dictionary<ObscuredInt,ItemDatabase> itemDatabase;
 
 	/// <summary>
 	/// Fills itemDatabase, which must be created before the call. Ids run 0 to 4, and a second call

@@ -1,7 +1,6 @@
 using UnityEngine;
 using DataObject;
 using CodeStage.AntiCheat.ObscuredTypes;
-using ExcelFileReader;
 
 
 public partial class GameDatabase

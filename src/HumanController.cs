@@ -9,6 +9,7 @@ public class HumanController : AbilityData
 	public enum Status : int
 	{
 		Idle = 0,
+		Normal = Idle,
 		DeadAnimation = 1,
 		Dead = 2,
 	}

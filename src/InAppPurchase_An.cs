@@ -3,8 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
-using JsonFx.Json;
-using CodeStage.AntiCheat.Detectors;
 
 public class InAppPurchase_An : MonoBehaviour {
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;
 using DataObject;
-using UI.TeamViewUI;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.UI.Extensions;

@@ -134,7 +134,7 @@ public class MenuViewDetailBoxData : MonoBehaviour
 	{
 		if (this._userTemp != null)
 		{
-			if (this._userTemp.getType() == EquipmentType.Gun)
+			if ((EquipmentType)(int)this._userTemp.getType() == EquipmentType.Gun)
 			{
 				this.gunGroup.SetActive(true);
 			}
@@ -142,7 +142,7 @@ public class MenuViewDetailBoxData : MonoBehaviour
 			{
 				this.gunGroup.SetActive(false);
 			}
-			switch (this._userTemp.getType())
+			switch ((EquipmentType)(int)this._userTemp.getType())
 			{
 			case EquipmentType.Gun:
 				this.itemName.text = InterfaceManager.getEquipmentTypeText(this._userTemp.getType(), this._userTemp.getGunType());

@@ -13,12 +13,7 @@ using SA.IOSNative.StoreKit;
 using SA.Android.GMS.Billing;
 #endif
 using SA.Common.Models;
-using SA.Android.App;
-using SA.Android.Widgets;
-using SA.Android.GMS.Common;
-using SA.Android.GMS.PlayerFramework;
 using SA.Common.Pattern;
-using SA.Android.GMS.Games;
 #if UNITY_IOS
 using SA.IOSNative.GameKit;
 #endif
@@ -401,8 +396,8 @@ public class SettingViewHandler : MonoBehaviour
             if (GooglePlayConnection.State == GPConnectionState.STATE_CONNECTED)
             {
                 GooglePlayManager.ActionAchievementsLoaded += OnAchivmentsLoaded;
-                GooglePlayManager.Instance.LoadAchievements();
                 LoadingViewHandler.instance.EnableConnectingLoading();
+                GooglePlayManager.Instance.LoadAchievements();
                 
             }
             else
@@ -458,6 +453,7 @@ public class SettingViewHandler : MonoBehaviour
 
     private void OnAchievementsLoaded(SA.Common.Models.Result result)
     {
+        LoadingViewHandler.instance.DisableConnectingLoading();
         GameCenterManager.OnAchievementsLoaded -= OnAchievementsLoaded;
 
         if (result.IsSucceeded)

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using CodeStage.AntiCheat.ObscuredTypes;
-using ES2Types;
 
 public class SpinDrawHandler : MonoBehaviour {
 

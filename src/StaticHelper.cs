@@ -28,7 +28,7 @@ public class StaticHelper : MonoBehaviour
 	#region Login Manager
 
 	#region General Property 
-	private const String saveGameKey = "SAVE_GAME_KEY_PLACEHOLDER";
+	internal const String saveGameKey = "SAVE_GAME_KEY_PLACEHOLDER";
 	#endregion   
 
 	#endregion
@@ -174,7 +174,7 @@ public class StaticHelper : MonoBehaviour
 	}
 
     private static object locker = new object();
-    static private void SaveInternal(string password, string filePath)
+    static internal void SaveInternal(string password, string filePath)
     {
 		lock(locker)
 		{

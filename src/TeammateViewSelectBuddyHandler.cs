@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using CodeStage.AntiCheat.ObscuredTypes;
-using FullInspector;
 
 /// <summary>
 /// Panel listing teammates that are unlocked and not already in the current team, one box per

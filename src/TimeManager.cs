@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using CodeStage.AntiCheat.ObscuredTypes;
-using FullInspector;
 
 /// <summary>
 /// Persistent singleton that ages saved timers by the time spent offline and schedules reminders

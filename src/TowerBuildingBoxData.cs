@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using CodeStage.AntiCheat.ObscuredTypes;
-using FullInspector;
 using DataObject;
 
 public class TowerBuildingBoxData : MonoBehaviour {

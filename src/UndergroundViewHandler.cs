@@ -1,4 +1,3 @@
-using ES2Internal;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
@@ -35,8 +34,28 @@ public class UndergroundViewHandler : MonoBehaviour
         instance = this;
     }
 
+    /// <summary>
+    /// Binds every floor box to its floor, shows its rooms and the next floor's price; only
+    /// unlocked floors are shown.
+    /// </summary>
     public void Refresh()
     {
+        ObscuredInt undergroundCount = GameData.localCurrentUndergroundMaxFloor;
+        addFloorCoinText.text = new UnitValue(Formula.getUndergroundPurchaseFloorByCoin(undergroundCount)).value;
+        addFloorSpecialPointText.text = new UnitValue(Formula.getUndergroundPurchaseFloorBySpecialPoint(undergroundCount)).value;
+        for (int floor = 0; floor < boxes.Count; floor++)
+        {
+            UserUnderground data = GameData.localUndergroundMap[floor];
+            boxes[floor].data = data;
+            boxes[floor].floorText.text = (floor + 1) + "/F";
+            for (int i = 0; i < boxes[floor].roomImages.Length; i++)
+            {
+                boxes[floor].roomImages[i].gameObject.SetActive(data.getUserRoomMap()[i].getHasUnlocked());
+                boxes[floor].roomImages[i].sprite = InterfaceManager.getUndergroundRoomIcon(data.getUserRoomMap()[i].getItemId(), getUndergroundSpriteIndex(data.getUserRoomMap(), i));
+            }
+            SetRoomFrame(boxes[floor], data.getUserRoomMap());
+            boxes[floor].gameObject.SetActive(data.getHasUnlocked());
+        }
     }
 
     public void RefreshBonusText()
@@ -78,6 +97,10 @@ public class UndergroundViewHandler : MonoBehaviour
                     {
                         if (data.getHasUnlocked() == false)
                         {
+                            GameData.displayCoin -= coin;
+                            GameData.AddCoin(-coin);
+                            GameData.displaySpecialPoint -= specialPoint;
+                            GameData.AddSpecialPoint(-specialPoint);
                             data.setHasUnlocked(true);
                             UnlockFloorAnimation(data.getId());
                             break;

@@ -2,7 +2,6 @@ using System.IO;
 using System.Text;
 using CodeStage.AntiCheat.ObscuredTypes;
 using DataObject;
-using ES2Internal;
 
 namespace DataObject {
 	//!	@ingroup DataObject

@@ -1,7 +1,6 @@
 using System.IO;
 using CodeStage.AntiCheat.ObscuredTypes;
 using DataObject;
-using ES2Internal;
 
 namespace DataObject {
 	//!	@ingroup DataObject

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.IO;
-using UnityEngine.SocialPlatforms;
 using System;
-using Util;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 namespace DataObject{

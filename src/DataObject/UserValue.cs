@@ -3,7 +3,6 @@ using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
 using System.IO;
 using System.Text;
-using Prelude;
 
 namespace DataObject {
 	/// <summary>

@@ -1,0 +1,7 @@
+public enum AbilityType
+{
+	Hp,
+	Attack,
+	Defense,
+	BossDefense,
+}

@@ -1,0 +1,7 @@
+public enum AttackTextColor
+{
+	Normal,
+	Critical,
+	Miss,
+	Weak,
+}

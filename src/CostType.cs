@@ -1,0 +1,5 @@
+public enum CostType
+{
+	Coin = 0,
+	Diamond = 1,
+}

@@ -1,0 +1,5 @@
+public enum DayTime
+{
+	Afternoon,
+	Night,
+}

@@ -1,0 +1,6 @@
+public enum DiceResult
+{
+	Small = 0,
+	Big = 1,
+	AnyTriple = 2,
+}

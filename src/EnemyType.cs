@@ -1,0 +1,8 @@
+public enum EnemyType
+{
+	None,
+	Staff,
+	Police,
+	Soldier,
+	Boss,
+}

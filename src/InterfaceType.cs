@@ -1,0 +1,5 @@
+public enum InterfaceType
+{
+	Battle,
+	Tower,
+}

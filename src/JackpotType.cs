@@ -1,0 +1,10 @@
+public enum JackpotType
+{
+	HandGun,
+	Mask,
+	LightMachineGun,
+	Bag,
+	Sniper,
+	ShotGun,
+	Coin,
+}

@@ -1,0 +1,20 @@
+public enum NativeAchievementType
+{
+	JuniorLooter,
+	JuniorLooter2,
+	SeniorLooter,
+	SeniorLooter2,
+	MasterLooter,
+	MasterLooter2,
+	MasterLooter3,
+	ILoveBuddies,
+	CarCollector,
+	RichMan,
+	TowerBuilder,
+	SuperGambler,
+	StockMaster,
+	SicBoMaster,
+	Traveler,
+	SlotMachineMaster,
+	SuperKiller,
+}

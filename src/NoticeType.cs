@@ -1,0 +1,13 @@
+public enum NoticeType
+{
+	Levelup,
+	NewCar,
+	NewBuddy,
+	NewTalent,
+	TravelChip,
+	OfflineReward,
+	VideoOffer,
+	StaffTreasure,
+	SpinWheel,
+	RatingOurApps,
+}

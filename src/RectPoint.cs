@@ -1,0 +1,6 @@
+public enum RectPoint
+{
+	Top,
+	Middle,
+	Bottom,
+}

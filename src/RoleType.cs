@@ -1,0 +1,7 @@
+public enum RoleType
+{
+	Player,
+	Buddy,
+	Emeny,
+	Boss,
+}

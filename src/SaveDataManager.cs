@@ -1,0 +1,10 @@
+/// <summary>
+/// Writes the current profile to the save file that StaticHelper.LoadUserProfile_Locally reads.
+/// </summary>
+public static class SaveDataManager
+{
+	public static void SaveGame_Now()
+	{
+		StaticHelper.SaveInternal(StaticHelper.saveGameKey, StaticHelper.SaveFilePath());
+	}
+}

@@ -1,0 +1,13 @@
+public enum TopUIViewType
+{
+	Buddy,
+	Car,
+	Map,
+	Menu,
+	Setting,
+	Shop,
+	Talent,
+	Teammate,
+	Tower,
+	Underground,
+}

@@ -1,0 +1,6 @@
+public enum UIParticleSystemType
+{
+	SmallSuccess,
+	BigSuccess,
+	BossChangeStage,
+}

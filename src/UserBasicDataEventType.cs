@@ -1,0 +1,7 @@
+public enum UserBasicDataEventType
+{
+	Level,
+	Coin,
+	Diamond,
+	Chip,
+}

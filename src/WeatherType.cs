@@ -1,0 +1,7 @@
+public enum WeatherType
+{
+	Sun,
+	Raining,
+	RaingingAndLighting,
+	Fog,
+}
