@@ -74,7 +74,7 @@ public class InAppPurchase_IOS : MonoBehaviour {
 
 		isPurchasing = true;
 
-        IOSInAppPurchaseManager.Instance.BuyProduct(productString);
+        IOSInAppPurchaseManager.Instance.BuyProduct(productString.StartsWith("diamond_") ? "blocky_gta_" + productString : productString);
     }
 
     void OnTransactionComplete(IOSStoreKitResult response) {
@@ -172,7 +172,7 @@ public class InAppPurchase_IOS : MonoBehaviour {
     }
 
 	private void FinishPurchase_DiamondToUser(IOSStoreKitVerificationResponse resp) {
-		InAppPurchaseManager.GetInstance().PurchaseFinish((PurchaseItem)Enum.Parse(typeof(PurchaseItem), resp.productIdentifier));
+		InAppPurchaseManager.GetInstance().PurchaseFinish((PurchaseItem)Enum.Parse(typeof(PurchaseItem), resp.productIdentifier.Replace("blocky_gta_", string.Empty)));
         isPurchasing = false;
     }
 

@@ -15,6 +15,15 @@ public class SettingTests : GameTest
 		return scene;
 	}
 
+	// Leaves the players signed out, as other tests' stand-ins start.
+	public override void Dispose()
+	{
+		GooglePlayConnection.State = GPConnectionState.STATE_UNCONFIGURED;
+		GameCenterManager.IsPlayerAuthenticated = false;
+		Application.quitRequested = false;
+		base.Dispose();
+	}
+
 	static DataObject.UserProfile SavedProfile()
 	{
 		StaticHelper.UpdateUserProfile(null);

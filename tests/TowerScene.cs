@@ -6,9 +6,11 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
+using static SceneObjects;
 
 public class TowerScene
 {
@@ -22,7 +24,7 @@ public class TowerScene
 	public TowerScene()
 	{
 		GameLanguageManager.languageMap = new Dictionary<int, string>();
-		foreach (int[] r in new[] { new[] { 1000, 10000 }, new[] { 80000, 80100 }, new[] { 90000, 90100 } })
+		foreach (int[] r in new[] { new[] { 1000, 10000 }, new[] { 80000, 80100 }, new[] { 90000, 90100 }, new[] { 51000, 51100 }, new[] { 400000, 400200 } })
 			for (int i = r[0]; i < r[1]; i++) GameLanguageManager.languageMap[i] = "t" + i;
 
 		Obj<SoundHandler>();
@@ -35,8 +37,12 @@ public class TowerScene
 		InterfaceManager hud = Obj<InterfaceManager>(8, false);
 		hud.canvas.worldCamera = Obj<Camera>();
 		hud.playerInfo = Obj<InterfaceInfoData>();
+		hud.talentButtons = new TalentButtonData[0];
+		for (int i = 0; i < 5; i++) hud.floorGroups.Add(Obj<BaseBoxData>());
+		hud.prgressImages = new[] { Anim(), Anim(), Anim() };
 		popup = Obj<PopupMessageHandler>();
 		popup.actionMessage = Obj<PopupMessageBoxData>(2);
+		popup.actionMessage.gameObject.SetActive(false);
 		VisualEffectManager effects = Obj<VisualEffectManager>(3, false);
 		effects.text = Prefab<BaseBoxData>();
 		effects.box = Prefab<TextEffectBoxData>();
@@ -50,14 +56,15 @@ public class TowerScene
 		battle.car.gameObject.AddComponent<NavMeshAgent>();
 		battle.policeCar = Obj<PoliceCarController>(3, false);
 		player = Obj<HumanController>(3, false);
-		Wire(player.gameObject.AddComponent<HumanHpBar>(), 3);
+		Wire(player.gameObject.AddComponent<HumanHpBar>(), 3).enabled = false;
 		player.gameObject.AddComponent<EquipmentData>();
 		Wire(player.gameObject.AddComponent<HumanBodyNode>(), 6);
-		Obj<AnimatorHandler>().transform.SetParent(player.transform);
+		Anim().transform.SetParent(player.transform);
 		battle.players.Add(player);
 		NextDayAnimationHandler nextDay = Obj<NextDayAnimationHandler>(10, false);
-		nextDay.animatorHandler = Obj<AnimatorHandler>();
+		nextDay.animatorHandler = Anim();
 		map = Obj<MapViewHandler>(3, false);
+		Obj<CityNameAnimationHandler>(3, false);
 
 		tower = Obj<TowerViewHandler>(8);
 		for (int i = 0; i < 20; i++) tower.boxes.Add(Box());
@@ -71,6 +78,12 @@ public class TowerScene
 		for (int i = 0; i < 8; i++) tower.createRoomHandler.boxes.Add(InGroup<TowerViewCreateRoomBoxData>());
 		tower.buildingInfoHandler = Obj<TowerViewBuildingInfoHandler>();
 		for (int i = 0; i < GameData.localBuddyMap.Count; i++) tower.buildingInfoHandler.boxes.Add(InGroup<TowerViewSelectBuddyBoxData>());
+		// the buddy models the rooms show carry their animator, as the prefabs do
+		foreach (int id in GameDatabase.buddyMap.Keys.Select(k => (int)k))
+		{
+			GameObject model = (GameObject)Resources.Load("Prefabs/Character/Character/buddy_" + id);
+			if (model.GetComponent<AnimatorHandler>() == null) { model.AddComponent<Animator>(); model.AddComponent<AnimatorHandler>(); }
+		}
 		tower.stockViewHandler = Obj<StockViewHandler>();
 		tower.stockViewHandler.stockAnimations = new[] { Stock(0), Stock(1) };
 		tower.travelHandler = Obj<TowerViewTravelHandler>();
@@ -119,6 +132,13 @@ public class TowerScene
 		return popup.messageText.text;
 	}
 
+	static AnimatorHandler Anim()
+	{
+		AnimatorHandler handler = Obj<AnimatorHandler>();
+		handler.gameObject.AddComponent<Animator>();
+		return handler;
+	}
+
 	static TowerBuildingBoxData Box()
 	{
 		TowerBuildingBoxData box = Obj<TowerBuildingBoxData>();
@@ -134,78 +154,5 @@ public class TowerScene
 		stock.index = index;
 		stock.colors = new[] { Color.white, Color.gray };
 		return stock;
-	}
-
-	/// <summary>A list entry the panel shows and hides together with its parent.</summary>
-	static T InGroup<T>() where T : Component
-	{
-		T c = Obj<T>();
-		c.transform.SetParent(new GameObject("entry").transform);
-		return c;
-	}
-
-	static T Prefab<T>() where T : Component
-	{
-		T c = Obj<T>();
-		c.gameObject.SetActive(false);
-		return c;
-	}
-
-	static T Obj<T>(int n = 3, bool enabled = true) where T : Component
-	{
-		return (T)Obj(typeof(T), n, enabled);
-	}
-
-	/// <summary>A scene object with the component, its engine-type fields filled (n entries for arrays
-	/// and lists), woken once wired; a disabled one only serves its fields and instance.</summary>
-	static Component Obj(Type type, int n, bool enabled)
-	{
-		GameObject go = new GameObject(type.Name);
-		go.SetActive(false);
-		Component c = Wire(go.AddComponent(type), n);
-		go.SetActive(true);
-		if (!enabled) ((Behaviour)c).enabled = false;
-		return c;
-	}
-
-	static T Wire<T>(T c, int n) where T : Component
-	{
-		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-		{
-			Type t = f.FieldType;
-			object value = f.GetValue(c);
-			if (t.IsArray && Leaf(t.GetElementType()) && (value == null || ((Array)value).Length == 0))
-			{
-				Array a = Array.CreateInstance(t.GetElementType(), n);
-				for (int i = 0; i < n; i++) a.SetValue(Child(c, t.GetElementType(), f.Name + i), i);
-				f.SetValue(c, a);
-			}
-			else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) && Leaf(t.GetGenericArguments()[0]) && value != null && ((IList)value).Count == 0)
-			{
-				for (int i = 0; i < n; i++) ((IList)value).Add(Child(c, t.GetGenericArguments()[0], f.Name + i));
-			}
-			else if (Leaf(t) && (value == null || (value is UnityEngine.Object o && o == null)))
-			{
-				f.SetValue(c, Child(c, t, f.Name));
-			}
-		}
-		return c;
-	}
-
-	static bool Leaf(Type t)
-	{
-		return t == typeof(GameObject) || (typeof(Component).IsAssignableFrom(t) && t.Assembly == typeof(GameObject).Assembly
-			&& (!t.IsAbstract || t == typeof(Graphic)));
-	}
-
-	static object Child(Component parent, Type t, string name)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.SetParent(parent.transform);
-		if (t == typeof(GameObject)) return go;
-		if (typeof(Transform).IsAssignableFrom(t)) return go.transform;
-		Component c = go.AddComponent(t == typeof(Graphic) ? typeof(Image) : t);
-		if (c is Selectable) go.AddComponent<Image>();
-		return c;
 	}
 }

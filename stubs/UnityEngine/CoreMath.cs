@@ -242,7 +242,9 @@ namespace UnityEngine
 	public static class Random
 	{
 		public static System.Random source = new System.Random();
-		public static int seed { set { source = new System.Random(value); } }
+		/// <summary>Set by a test that fixes the draws through <see cref="source"/>: seeding then leaves them fixed.</summary>
+		public static bool keepSource;
+		public static int seed { set { if (!keepSource) source = new System.Random(value); } }
 		public static int Range(int min, int max) { return max <= min ? min : source.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)source.NextDouble() * (max - min); }
 		public static float value { get { return (float)source.NextDouble(); } }
