@@ -223,16 +223,15 @@ public class AchievementManager : MonoBehaviour {
 				case NativeAchievementType.JuniorLooter:
 					if (!_hasUnlockJuniorLooter) {
 						if (GameData.level >= 5) {
-							// On this path 100 is submitted as the completed value, but the
-							// partial submissions below are fractions between 0 and 1. For
-							// example, level 3 of 5 submits 0.6. This mismatch in scale is kept as
-							// it stands here.
+							// Game Center takes percent: 100 when done, and the partial
+							// submissions below scale their fraction to percent. For example,
+							// level 3 of 5 submits 60.
 							GameCenterManager.SubmitAchievement(100, this._juniorLooterAchievementID, true);
 							_hasUnlockJuniorLooter = true;
 						} else {
 							// The float cast keeps the division from truncating to zero. Without
 							// it, level 3 / 5 would be 0 and no progress would show.
-							GameCenterManager.SubmitAchievement((float)GameData.level/5.0f, this._juniorLooterAchievementID, true);
+							GameCenterManager.SubmitAchievement(100f*(float)GameData.level/5.0f, this._juniorLooterAchievementID, true);
 						}
 					}
 					break;
@@ -242,7 +241,7 @@ public class AchievementManager : MonoBehaviour {
 							GameCenterManager.SubmitAchievement(100, this._juniorLooter2AchievementID, true);
 							_hasUnlockJuniorLooter2 = true;
 						} else {
-							GameCenterManager.SubmitAchievement((float)GameData.level/15.0f, this._juniorLooter2AchievementID, true);
+							GameCenterManager.SubmitAchievement(100f*(float)GameData.level/15.0f, this._juniorLooter2AchievementID, true);
 						}
 					}
 					break;
@@ -252,7 +251,7 @@ public class AchievementManager : MonoBehaviour {
 							GameCenterManager.SubmitAchievement(100, this._seniorLooterAchievementID, true);
 							_hasUnlockSeniorLooter = true;
 						} else {
-							GameCenterManager.SubmitAchievement((float)GameData.level/30.0f, this._seniorLooterAchievementID, true);
+							GameCenterManager.SubmitAchievement(100f*(float)GameData.level/30.0f, this._seniorLooterAchievementID, true);
 						}
 					}
 					break;
@@ -262,7 +261,7 @@ public class AchievementManager : MonoBehaviour {
 							GameCenterManager.SubmitAchievement(100, this._seniorLooter2AchievementID, true);
 							_hasUnlockSeniorLooter2 = true;
 						} else {
-							GameCenterManager.SubmitAchievement((float)GameData.level/45.0f, this._seniorLooter2AchievementID, true);
+							GameCenterManager.SubmitAchievement(100f*(float)GameData.level/45.0f, this._seniorLooter2AchievementID, true);
 						}
 					}
 					break;
@@ -272,7 +271,7 @@ public class AchievementManager : MonoBehaviour {
 							GameCenterManager.SubmitAchievement(100, this._masterLooterAchievementID, true);
 							_hasUnlockMasterLooter = true;
 						} else {
-							GameCenterManager.SubmitAchievement((float)GameData.level/60.0f, this._masterLooterAchievementID, true);
+							GameCenterManager.SubmitAchievement(100f*(float)GameData.level/60.0f, this._masterLooterAchievementID, true);
 						}
 					}
 					break;
@@ -282,7 +281,7 @@ public class AchievementManager : MonoBehaviour {
 							GameCenterManager.SubmitAchievement(100, this._masterLooter2AchievementID, true);
 							_hasUnlockMasterLooter2 = true;
 						} else {
-							GameCenterManager.SubmitAchievement((float)GameData.level/80.0f, this._masterLooter2AchievementID, true);
+							GameCenterManager.SubmitAchievement(100f*(float)GameData.level/80.0f, this._masterLooter2AchievementID, true);
 						}
 					}
 					break;
@@ -292,7 +291,7 @@ public class AchievementManager : MonoBehaviour {
 							GameCenterManager.SubmitAchievement(100, this._masterLooter3AchievementID, true);
 							_hasUnlockMasterLooter3 = true;
 						} else {
-							GameCenterManager.SubmitAchievement((float)GameData.level/100.0f, this._masterLooter3AchievementID, true);
+							GameCenterManager.SubmitAchievement(100f*(float)GameData.level/100.0f, this._masterLooter3AchievementID, true);
 						}
 					}
 					break;
@@ -302,7 +301,7 @@ public class AchievementManager : MonoBehaviour {
 							GameCenterManager.SubmitAchievement(100, this._iLoveBuddiesAchievementID, true);
 							_hasUnlockILoveBuddy = true;
 						} else {
-							GameCenterManager.SubmitAchievement((float)GameData.UnlockedBuddyCount/5.0f, this._iLoveBuddiesAchievementID, true);
+							GameCenterManager.SubmitAchievement(100f*(float)GameData.UnlockedBuddyCount/5.0f, this._iLoveBuddiesAchievementID, true);
 						}
 					}
 					break;
@@ -312,7 +311,7 @@ public class AchievementManager : MonoBehaviour {
 							GameCenterManager.SubmitAchievement(100, this._carCollectorAchievementID, true);
 							_hasUnlockCarCollector = true;
 						} else {
-							GameCenterManager.SubmitAchievement((float)GameData.UnlockedCarCount/5.0f, this._carCollectorAchievementID, true);
+							GameCenterManager.SubmitAchievement(100f*(float)GameData.UnlockedCarCount/5.0f, this._carCollectorAchievementID, true);
 						}
 					}
 					break;
@@ -331,7 +330,7 @@ public class AchievementManager : MonoBehaviour {
 							GameCenterManager.SubmitAchievement(100, this._towerBuilderAchievementID, true);
 							_hasUnlockTowerBuilder = true;
 						} else {
-							GameCenterManager.SubmitAchievement((float)GameData.UnlockedTowerCount/5.0f, this._towerBuilderAchievementID, true);
+							GameCenterManager.SubmitAchievement(100f*(float)GameData.UnlockedTowerCount/5.0f, this._towerBuilderAchievementID, true);
 						}
 					}
 					break;
@@ -366,8 +365,8 @@ public class AchievementManager : MonoBehaviour {
 							_hasUnlockTraveler = true;
 						} else {
 							// The counter is cast to long first, then to float, before dividing.
-							// For example, 45 cities / 150 gives 0.3.
-							GameCenterManager.SubmitAchievement((float)(long)GameData.getCountingData(CountingDataType.TotalVisitedCities)/150.0f, this._travelerAchievementID, true);
+							// For example, 45 cities / 150 gives 30.
+							GameCenterManager.SubmitAchievement(100f*(float)(long)GameData.getCountingData(CountingDataType.TotalVisitedCities)/150.0f, this._travelerAchievementID, true);
 						}
 					}
 					break;
@@ -377,9 +376,9 @@ public class AchievementManager : MonoBehaviour {
 							GameCenterManager.SubmitAchievement(100, this._superKillerAchievementID, true);
 							_hasUnlockSuperKiller = true;
 						} else {
-							// For example, 2500 kills gives 0.25. The flag stays false, so each
+							// For example, 2500 kills gives 25. The flag stays false, so each
 							// call resubmits progress until 10000 kills is reached.
-							GameCenterManager.SubmitAchievement((float)(long)GameData.getCountingData(CountingDataType.TotalKilledEnemies)/10000.0f, this._superKillerAchievementID, true);
+							GameCenterManager.SubmitAchievement(100f*(float)(long)GameData.getCountingData(CountingDataType.TotalKilledEnemies)/10000.0f, this._superKillerAchievementID, true);
 						}
 					}
 					break;

@@ -258,6 +258,9 @@ namespace UnityEngine
 		/// <summary>Sends OnApplicationPause(pause) to every active behaviour, as the phone does when the game goes to the background.</summary>
 		public static void Pause(bool pause) { Broadcast("OnApplicationPause", pause); }
 
+		/// <summary>Sends OnApplicationFocus(focus) to every active behaviour, as the phone does when the game loses or regains the screen.</summary>
+		public static void Focus(bool focus) { Broadcast("OnApplicationFocus", focus); }
+
 		/// <summary>Sends OnApplicationQuit to every active behaviour, as quitting the game does.</summary>
 		public static void Quit() { Broadcast("OnApplicationQuit", null); }
 
