@@ -9,8 +9,7 @@ public class CloudSaveManager {
 
 	private static CloudSaveManager instance;
 
-	// Same key as CloudSave_IOS uses for iCloud.
-	private const string snapshotName = "MyUserProfile_LiveTuberStory";
+	private const string snapshotName = "UserProfile";
 
 	private CloudSave_IOS cloudSave_IOS;
 	private Action afterConnect;
