@@ -52,6 +52,10 @@ public class CarController : MonoBehaviour {
 
 	private MapShopInfo _targetShop;
 	private float _waitTime = 0f;
+	/// <summary>
+	/// The car stands still until GameController.GameStart (or the capture map) starts the AI.
+	/// </summary>
+	private bool _isStarted = false;
 
 	void Start()
 	{
@@ -63,7 +67,7 @@ public class CarController : MonoBehaviour {
 
 	void Update()
 	{
-		if(BattleManager.instance == null)
+		if(BattleManager.instance == null || !_isStarted)
 			return;
 
 		switch(status)
@@ -151,6 +155,7 @@ public class CarController : MonoBehaviour {
 	public void StartAI()
 	{
 		StopAllCoroutines();
+		_isStarted = true;
 		_targetShop = null;
 		_waitTime = 0f;
 		navMeshAgent.enabled = true;

@@ -23,6 +23,7 @@ public class SmoothCamera : MonoBehaviour {
 	public Vector3 menuOffset = new Vector3(0f, 0f, -6f);
 
 	private Transform _focusTarget;
+	private bool _focusSeen = false;
 	private float _normalSpeed;
 	private Vector3 _baseLocalPosition;
 	private float _zoomValue = 1f;
@@ -58,8 +59,13 @@ public class SmoothCamera : MonoBehaviour {
 	{
 		AttachToRotatePoint();
 
-		// A focus target that is gone (a dead fighter is switched off) hands the view back to the car.
-		if(_focusTarget != null && !_focusTarget.gameObject.activeInHierarchy)
+		// A focus target that is gone (a dead fighter is switched off) hands the view back to the car;
+		// one not yet switched on (the police, focused before they get out) is kept.
+		if(_focusTarget != null && _focusTarget.gameObject.activeInHierarchy)
+		{
+			_focusSeen = true;
+		}
+		else if(_focusTarget != null && _focusSeen)
 		{
 			SetFocusTarget(null);
 		}
@@ -112,6 +118,7 @@ public class SmoothCamera : MonoBehaviour {
 	public void SetFocusTarget(Transform in_target)
 	{
 		_focusTarget = in_target;
+		_focusSeen = false;
 		if(in_target == null)
 		{
 			speed = _normalSpeed;
