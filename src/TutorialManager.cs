@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 public enum TutorialType {
-    NoneLocalTutor,Introduction,CharacterOpening,
+    Introduction,CharacterOpening,
     OpenUIPlayerValue,OpenUICityLevel,OpenTalent_1,OpenBossButton,
     HowToUseAndLevelUpWeapon,HowToLevelUpMask,HowToUseMask,OpenTalent_2,OpenTalent_3,HowToUseAndLevelUpBag,
     OpenUIShop,OpenUITowerAndTravel,HowToBuildAndBuyRoom,HowToUseAndBuyVehicleBuddyTeam, OpenUITalentMenu, OpenUIAutoAttackBossButton,
@@ -343,12 +343,13 @@ public class TutorialManager : MonoBehaviour
                     this.characterAnimatior.gameObject.SetActive(true);
                     this.characterAnimatior.Play("Tutorial_CharacterAnimation");
                     // The tween on 0 to 1 only serves as a timer as long as the character
-                    // animation. When it ends, the game starts and the index moves past
-                    // CharacterOpening.
+                    // animation. When it ends, the index moves past CharacterOpening, the top
+                    // bar step (OpenUIPlayerValue) runs and the game starts.
                     LeanTween.value(this.characterAnimatior.gameObject, 0f, 1f, this.characterAnimatior.Length("Tutorial_CharacterAnimation")).setOnComplete(()=>{
                         this.characterAnimatior.gameObject.SetActive(false);
                         this.NextTutorialCheckPoint();
                         this.CloseTutorialButton();
+                        this.InitTutorial(TutorialType.OpenUIPlayerValue);
                         GameController.instance.GameStart();
                     });
                     break;

@@ -23,9 +23,6 @@ public class FightScene
 		GameStartUpManager.instance.isSkipTutor = true;
 		StaticHelper.GetUserProfile().setUserNewPlayer(false);
 		GameData.localTutorialIndex = 19;
-		// statics a fresh launch of the game starts with
-		GameData.isAutoCallBoss = false;
-		GameData.policeAttentionValue = 0;
 		for (int i = 1; i <= 8; i++) EnemyArt("Staff_" + i);
 		for (int i = 1; i <= 4; i++) EnemyArt("Police_" + i);
 		foreach (DataObject.CityDatabase c in GameDatabase.cityMap.Values) EnemyArt(c.getBossType());

@@ -12,9 +12,6 @@ public class RewardScene
 {
 	public RewardScene()
 	{
-		// a fresh start of the app: TimeManager's statics as the process starts them
-		typeof(TimeManager).GetField("isInitTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, (CodeStage.AntiCheat.ObscuredTypes.ObscuredBool)true);
-		typeof(TimeManager).GetField("isClosed", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		Advertisement.NoAdReady = false;
 		Advertisement.FinishedViews = 0;
 		AndroidNotificationManager.Scheduled.Clear();

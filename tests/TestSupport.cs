@@ -2,6 +2,7 @@
 // and the game started as the host starts it.
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -18,6 +19,17 @@ public abstract class GameTest : IDisposable
 		Application.persistentDataPath = dataPath;
 		Application.platform = RuntimePlatform.Android;
 		Debug.messages.Clear();
+		NewProcess();
+	}
+
+	/// <summary>A new run of the app: the game's statics that no profile load sets start over, as
+	/// in a fresh process.</summary>
+	protected static void NewProcess()
+	{
+		typeof(TimeManager).GetField("isClosed", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		typeof(TimeManager).GetField("isInitTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, (CodeStage.AntiCheat.ObscuredTypes.ObscuredBool)true);
+		GameData.isAutoCallBoss = false;
+		GameData.policeAttentionValue = 0;
 	}
 
 	/// <summary>Does what the host does: the GameObject with GameStartUpManager, whose Awake loads
