@@ -209,7 +209,12 @@ namespace UnityEngine
 		/// <summary>Destroys every object and puts the clock back to zero.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject go in sceneObjects.ToArray()) if (!go.destroyed) DestroyNow(go);
+			// OnDisable and OnDestroy may create objects (a singleton's getter): those go too.
+			for (int pass = 0; pass < 10 && sceneObjects.Count > 0; pass++)
+			{
+				foreach (GameObject go in sceneObjects.ToArray()) if (!go.destroyed) DestroyNow(go);
+				sceneObjects.RemoveAll(go => go.destroyed);
+			}
 			sceneObjects.Clear();
 			destroyQueue.Clear();
 			Time.time = 0f;
