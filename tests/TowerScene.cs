@@ -86,6 +86,9 @@ public class TowerScene
 		}
 		tower.stockViewHandler = Obj<StockViewHandler>();
 		tower.stockViewHandler.stockAnimations = new[] { Stock(0), Stock(1) };
+		// the charts sit in the stock view, which is closed until opened
+		foreach (StockAnimationHandler stock in tower.stockViewHandler.stockAnimations) stock.transform.SetParent(tower.stockViewHandler.transform);
+		tower.stockViewHandler.gameObject.SetActive(false);
 		tower.travelHandler = Obj<TowerViewTravelHandler>();
 		tower.sicBoGameHandler = Obj<SicBoGameHandler>(3);
 		tower.sicBoGameHandler.chip = Prefab<BaseBoxData>();
