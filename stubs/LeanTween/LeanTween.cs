@@ -28,7 +28,6 @@ public static class LeanTween
 		if (updater != null) return;
 		tweens.Clear();
 		GameObject go = new GameObject("~LeanTween");
-		go.hideFlags = HideFlags.HideAndDontSave;
 		UnityEngine.Object.DontDestroyOnLoad(go);
 		updater = go.AddComponent<LeanTweenUpdater>();
 	}

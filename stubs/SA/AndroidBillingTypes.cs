@@ -40,5 +40,4 @@ public class BillingResult {
 	public string Message { get; private set; }
 	public GooglePurchaseTemplate Purchase { get; private set; }
 	public bool IsSuccess { get { return Response == OK; } }
-	public bool IsFailure { get { return Response != OK; } }
 }

@@ -13,7 +13,6 @@ namespace UnityEngine.Advertisements {
 
 	public class ShowOptions {
 		public Action<ShowResult> resultCallback { get; set; }
-		public string gamerSid { get; set; }
 	}
 
 	public static class Advertisement {
@@ -22,15 +21,6 @@ namespace UnityEngine.Advertisements {
 		public static bool NoAdReady;
 		// How many videos played to the end.
 		public static int FinishedViews;
-
-		public static string gameId { get; private set; }
-		public static bool isInitialized { get; private set; }
-		public static bool isSupported { get { return true; } }
-
-		public static void Initialize(string in_gameId, bool testMode = false) {
-			gameId = in_gameId;
-			isInitialized = true;
-		}
 
 		public static bool IsReady() {
 			return !NoAdReady;

@@ -28,13 +28,10 @@ namespace UnityEngine.SceneManagement
 		/// <summary>The scene loaded last ("" before any load).</summary>
 		public static Scene GetActiveScene() { return new Scene(activeName); }
 
-		public static void LoadScene(string sceneName) { Switch(sceneName); }
-
 		public static AsyncOperation LoadSceneAsync(string sceneName)
 		{
 			AsyncOperation operation = new AsyncOperation();
 			GameObject go = new GameObject("SceneLoadOperation");
-			go.hideFlags = HideFlags.HideAndDontSave;
 			Object.DontDestroyOnLoad(go);
 			SceneLoadOperation loader = go.AddComponent<SceneLoadOperation>();
 			loader.operation = operation;

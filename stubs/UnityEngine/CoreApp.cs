@@ -50,11 +50,9 @@ namespace UnityEngine
 		static void Write(string line) { messages.Add(line); if (logged != null) logged(line); }
 		public static void Log(object message) { Write(Convert.ToString(message)); }
 		public static void Log(object message, Object context) { Log(message); }
-		public static void LogWarning(object message) { Write("Warning: " + message); }
 		public static void LogError(object message) { Write("Error: " + message); }
 		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception e) { Write("Exception: " + e); }
-		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
 	}
 
 	/// <summary>Key-value settings kept in a file under persistentDataPath.</summary>
@@ -84,16 +82,12 @@ namespace UnityEngine
 		}
 
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 		public static void SetString(string key, string value) { Values[key] = value; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string def) { string v; return Values.TryGetValue(key, out v) ? v : def; }
 		public static void SetInt(string key, int value) { Values[key] = value.ToString(); }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int def) { string v; int r; return Values.TryGetValue(key, out v) && int.TryParse(v, out r) ? r : def; }
-		public static void SetFloat(string key, float value) { Values[key] = value.ToString("R", System.Globalization.CultureInfo.InvariantCulture); }
-		public static float GetFloat(string key, float def = 0f) { string v; float r; return Values.TryGetValue(key, out v) && float.TryParse(v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out r) ? r : def; }
 		public static void Save()
 		{
 			List<string> lines = new List<string>();
@@ -167,7 +161,7 @@ namespace UnityEngine
 		public static int sleepTimeout { get; set; }
 	}
 
-	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+	public static class SleepTimeout { public const int NeverSleep = -1; }
 
 	/// <summary>The touch screen: tests set the pointer and the button state.</summary>
 	public static class Input
@@ -177,7 +171,6 @@ namespace UnityEngine
 		public static bool[] buttonsDown = new bool[3];
 		public static bool GetMouseButton(int b) { return buttons[b]; }
 		public static bool GetMouseButtonDown(int b) { return buttonsDown[b]; }
-		public static bool GetMouseButtonUp(int b) { return false; }
 	}
 
 	public static class QualitySettings

@@ -46,8 +46,6 @@ namespace UnityEngine
 		public Texture mainTexture { get; set; }
 		public Color color { get; set; } = Color.white;
 		public void SetColor(string property, Color c) { colors[property] = c; if (property == "_Color") color = c; }
-		public Color GetColor(string property) { Color c; return colors.TryGetValue(property, out c) ? c : color; }
-		public void SetFloat(string property, float v) { }
 	}
 
 	[Serializable]

@@ -17,8 +17,6 @@ namespace UnityEngine
 		string objectName;
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
-		public HideFlags hideFlags { get; set; }
-		public int GetInstanceID() { return instanceId; }
 
 		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
 		public static bool operator ==(Object a, Object b)
@@ -38,11 +36,6 @@ namespace UnityEngine
 		{
 			if (IsNull(obj)) return;
 			Engine.ScheduleDestroy(obj, t);
-		}
-		public static void DestroyImmediate(Object obj)
-		{
-			if (IsNull(obj)) return;
-			Engine.DestroyNow(obj);
 		}
 		public static void DontDestroyOnLoad(Object obj)
 		{
@@ -83,12 +76,7 @@ namespace UnityEngine
 		public static Object Instantiate(Object original) { return Engine.Clone(original, null); }
 
 		internal virtual Object ShallowCopy() { return (Object)MemberwiseClone(); }
-		internal void NewIdentity() { }
 	}
-
-	public enum HideFlags { None = 0, HideAndDontSave = 61 }
-
-	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
 	public class GameObject : Object
 	{
@@ -118,7 +106,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public int layer { get; set; }
 		public string tag { get; set; } = "Untagged";
-		public bool isStatic { get; set; }
 		public bool activeSelf { get { return activeSelfFlag; } }
 		public bool activeInHierarchy
 		{
@@ -226,8 +213,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-
-		public static GameObject CreatePrimitive(PrimitiveType type) { return new GameObject(type.ToString()); }
 	}
 
 	public class Component : Object
