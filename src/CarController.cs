@@ -59,10 +59,7 @@ public class CarController : MonoBehaviour {
 
 	void Start()
 	{
-		if(carModels.Count > 0)
-		{
-			SwitchCar(GameData.localCurrentCar);
-		}
+		SwitchCar(GameData.localCurrentCar);
 	}
 
 	void Update()
@@ -84,7 +81,7 @@ public class CarController : MonoBehaviour {
 			{
 				if(BattleManager.instance.status == BattleManager.Status.NonBattle && IsArrived())
 				{
-					ArriveShop();
+					Arrive(AIStatus.Attack);
 				}
 				break;
 			}
@@ -101,7 +98,7 @@ public class CarController : MonoBehaviour {
 			{
 				if(BattleManager.instance.status == BattleManager.Status.NonBossBattle && IsArrived())
 				{
-					ArriveBoss();
+					Arrive(AIStatus.AttackBoss);
 				}
 				break;
 			}
@@ -164,10 +161,7 @@ public class CarController : MonoBehaviour {
 		{
 			model.gameObject.SetActive(true);
 		}
-		if(carModels.Count > 0)
-		{
-			SwitchCar(GameData.localCurrentCar);
-		}
+		SwitchCar(GameData.localCurrentCar);
 		status = AIStatus.Idle;
 	}
 
@@ -306,40 +300,25 @@ public class CarController : MonoBehaviour {
 		return distance.magnitude <= arriveDistance;
 	}
 
-	private void ArriveShop()
+	/// <summary>
+	/// The car is at its target: the fight there starts. InitBattle reads the status while it is
+	/// still Move (the shop's staff) or MoveToBoss (the boss), then it becomes in_attackStatus.
+	/// </summary>
+	private void Arrive(AIStatus in_attackStatus)
 	{
 		navMeshAgent.Stop();
-		SetCurrentShop(_targetShop);
-		SoundHandler.CarEndSound();
-
-		// InitBattle reads the status (Move: staff of the shop) before it becomes Attack.
-		BattleManager.instance.InitBattle();
-		status = AIStatus.Attack;
-		BattleManager.instance.StartCoroutine(BattleManager.instance.StartBattle(true));
-		OpenDoor();
-	}
-
-	private void ArriveBoss()
-	{
-		navMeshAgent.Stop();
-		SetCurrentShop(_targetShop);
-		SoundHandler.CarEndSound();
-
-		// InitBattle sets up the boss while the status is still MoveToBoss.
-		BattleManager.instance.InitBattle();
-		status = AIStatus.AttackBoss;
-		BattleManager.instance.StartCoroutine(BattleManager.instance.StartBattle(true));
-		OpenDoor();
-	}
-
-	private void SetCurrentShop(MapShopInfo in_shop)
-	{
-		currentShop = in_shop;
+		currentShop = _targetShop;
 		_targetShop = null;
 		if(currentShop.enemyPoints.Count == 0)
 		{
 			currentShop.Setup();
 		}
+		SoundHandler.CarEndSound();
+
+		BattleManager.instance.InitBattle();
+		status = in_attackStatus;
+		BattleManager.instance.StartCoroutine(BattleManager.instance.StartBattle(true));
+		OpenDoor();
 	}
 
 	#endregion
@@ -365,6 +344,14 @@ public class CarController : MonoBehaviour {
 		}
 		InterfaceManager.instance.FinishedTargetShop();
 
+		StopAfterFight();
+	}
+
+	/// <summary>
+	/// The fighters stay out for waitTime (status Wait) before the car drives on.
+	/// </summary>
+	private void StopAfterFight()
+	{
 		SmoothCamera.instance.SetFocusTarget(null);
 		_waitTime = waitTime;
 		status = AIStatus.Wait;
@@ -414,9 +401,7 @@ public class CarController : MonoBehaviour {
 		}
 		PoliceRewardHandler.instance.StartAnimation();
 
-		SmoothCamera.instance.SetFocusTarget(null);
-		_waitTime = waitTime;
-		status = AIStatus.Wait;
+		StopAfterFight();
 	}
 
 	/// <summary>

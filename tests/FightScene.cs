@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using static SceneBuilder;
 
 public class FightScene
 {
@@ -152,13 +153,6 @@ public class FightScene
 			slot.AddComponent<MeshRenderer>();
 			slot.AddComponent<MeshFilter>();
 		}
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.SetParent(parent.transform, false);
-		return go;
 	}
 
 	/// <summary>The model art a fight loads (enemy, police, boss) gets what its prefab carries. The

@@ -69,8 +69,8 @@ public static class SceneBuilder
 	static object Create(Type t, string name, Component owner, List<Component> roots, int depth, bool inList)
 	{
 		if (t == typeof(Color)) return Color.white;
-		if (t == typeof(GameObject)) return Child(owner, name);
-		if (typeof(Transform).IsAssignableFrom(t)) return Child(owner, name).transform;
+		if (t == typeof(GameObject)) return Child(owner.gameObject, name);
+		if (typeof(Transform).IsAssignableFrom(t)) return Child(owner.gameObject, name).transform;
 		if (!typeof(Component).IsAssignableFrom(t)) return Activator.CreateInstance(t, true);
 		if (IsGameType(t) && !inList)
 		{
@@ -78,15 +78,16 @@ public static class SceneBuilder
 			if (existing != null) return existing;
 		}
 		if (IsGameType(t) && depth >= 3) return null;
-		Component made = Child(owner, name).AddComponent(t);
+		Component made = Child(owner.gameObject, name).AddComponent(t);
 		if (IsGameType(t)) Wire(made, roots, depth + 1);
 		return made;
 	}
 
-	static GameObject Child(Component owner, string name)
+	/// <summary>A new object under parent, in the parent's local space.</summary>
+	public static GameObject Child(GameObject parent, string name)
 	{
 		GameObject go = new GameObject(name);
-		go.transform.SetParent(owner.transform, false);
+		go.transform.SetParent(parent.transform, false);
 		return go;
 	}
 }

@@ -7,6 +7,7 @@ using System;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using static SceneBuilder;
 
 public class TutorialScene
 {
@@ -165,13 +166,6 @@ public class TutorialScene
 		Child(go, "attackPointA");
 		Child(go, "attackPointB");
 		foreach (string slot in Enum.GetNames(typeof(HumanEquipmentType))) Child(go, slot).AddComponent<MeshRenderer>();
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.SetParent(parent.transform, false);
-		return go;
 	}
 
 	/// <summary>Fills the empty public fields of an engine type with child objects, as a prefab holds them.</summary>
