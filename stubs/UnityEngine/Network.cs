@@ -72,16 +72,10 @@ namespace UnityEngine
 		static string Resolve(string url, out string failure)
 		{
 			failure = null;
-			int s = url == null ? -1 : url.IndexOf("://", StringComparison.Ordinal);
-			if (s < 0) { failure = "Invalid URL"; return null; }
-			int end = url.IndexOfAny(new[] { '/', '?', '#' }, s + 3);
-			string authority = end < 0 ? url.Substring(s + 3) : url.Substring(s + 3, end - s - 3);
-			string rest = end < 0 ? "" : url.Substring(end);
-			string host = authority.Substring(authority.LastIndexOf('@') + 1);
-			if (host.StartsWith("[")) host = host.Substring(1, Math.Max(0, host.IndexOf(']') - 1));
-			else if (host.Contains(":")) host = host.Substring(0, host.IndexOf(':'));
+			Uri uri;
+			if (url == null || !Uri.TryCreate(url, UriKind.Absolute, out uri)) { failure = "Invalid URL"; return null; }
 
-			if (string.Equals(host, gameServerHost, StringComparison.OrdinalIgnoreCase))
+			if (string.Equals(uri.Host, gameServerHost, StringComparison.OrdinalIgnoreCase))
 			{
 				string server = Environment.GetEnvironmentVariable(ServerUrlVariable);
 				if (string.IsNullOrEmpty(server))
@@ -89,9 +83,9 @@ namespace UnityEngine
 					failure = "Cannot connect to destination host (" + ServerUrlVariable + " is not set)";
 					return null;
 				}
-				return server.TrimEnd('/') + rest;
+				return server.TrimEnd('/') + uri.PathAndQuery;
 			}
-			if (host == "localhost" || host == "::1" || host.StartsWith("127."))
+			if (uri.IsLoopback)
 				return url;
 			failure = "Cannot resolve destination host";
 			return null;
