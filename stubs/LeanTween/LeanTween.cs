@@ -14,12 +14,9 @@ public static class LeanTween
 	static readonly List<LTDescr> tweens = new List<LTDescr>();
 	static LeanTweenUpdater updater;
 
-	/// <summary>The number of tweens the game asked room for in <see cref="init(int)"/>.</summary>
-	public static int maxTweens = 400;
-
+	/// <summary>Makes the runner; the stand-in has no limit on the number of tweens.</summary>
 	public static void init(int maxSimultaneousTweens)
 	{
-		maxTweens = maxSimultaneousTweens;
 		EnsureUpdater();
 	}
 
