@@ -6,7 +6,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 public enum TutorialType {
     Introduction,CharacterOpening,
     OpenUIPlayerValue,OpenUICityLevel,OpenTalent_1,OpenBossButton,
-    HowToUseAndLevelUpWeapon,HowToLevelUpMask,HowToUseMask,OpenTalent_2,OpenTalent_3,HowToUseAndLevelUpBag,
+    HowToUseAndLevelUpWeapon,HowToLevelUpMask,HowToUseMask,OpenTalent_2,HowToUseAndLevelUpBag,OpenTalent_3,
     OpenUIShop,OpenUITowerAndTravel,HowToBuildAndBuyRoom,HowToUseAndBuyVehicleBuddyTeam, OpenUITalentMenu, OpenUIAutoAttackBossButton,
     // pvp
     OpenUIPvpButton, HowToPvp

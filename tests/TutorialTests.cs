@@ -75,23 +75,43 @@ public class TutorialTests : GameTest
 		Assert.True(scene.hud[(int)TutorialType.OpenUIPlayerValue].activeSelf);
 		Assert.NotEqual(BattleManager.Status.StopBattle, BattleManager.instance.status);
 
+		// each step as play reaches it, floors in order (the last four after the travel back to the
+		// first city): the street fight's start on the car's arrival, or the city banner
+		int[] floors = { 1, 2, 3, 4, 6, 7, 9, 10, 12, 15, 18, 1, 3, 5, 6 };
+		CarController car = BattleManager.instance.car;
 		for (TutorialType t = TutorialType.OpenUICityLevel; t <= TutorialType.OpenUIAutoAttackBossButton; t++)
 		{
+			int floor = floors[t - TutorialType.OpenUICityLevel];
 			// the gun, mask and bag that robbed shops drop before the tutorials that equip them
-			if (t == TutorialType.HowToUseAndLevelUpWeapon || t == TutorialType.HowToUseMask || t == TutorialType.OpenTalent_3)
+			if (t == TutorialType.HowToUseAndLevelUpWeapon || t == TutorialType.HowToUseMask || t == TutorialType.HowToUseAndLevelUpBag)
 				EquipmentGeneratorManager.RandomGeneratorEquipment();
-			tutorial.InitTutorial(t);
-			// (the auto boss button step only saves and closes)
-			Assert.True(tutorial.group.activeSelf || t == TutorialType.OpenUIAutoAttackBossButton, t.ToString());
+			if (t == TutorialType.OpenUICityLevel || t == TutorialType.OpenTalent_1 || t == TutorialType.OpenTalent_2 || t == TutorialType.OpenTalent_3)
+			{
+				BattleManager.instance.ResetTheFloor();	// ends the fight under way and holds the car
+				GameData.SetCurrentFloor(floor);
+				GameData.targetShopCount = 1;
+				car.StartAI();
+				Assert.True(FightScene.RunUntil(() => tutorial.group.activeSelf, 30f), t.ToString());
+			}
+			else
+			{
+				GameData.SetCurrentFloor(floor);
+				GameData.targetShopCount = 0;
+				CityNameAnimationHandler.instance.DisplayCityName();
+				GameData.targetShopCount = 99;	// no next day while the step runs
+				// (the auto boss button step only saves and closes)
+				Assert.True(tutorial.group.activeSelf || t == TutorialType.OpenUIAutoAttackBossButton, t.ToString());
+			}
 			TapThrough();
 			Assert.Equal((int)t + 1, (int)GameData.localTutorialIndex);
+			// the dropped gun and bag equipped with three free levels each (the travel sets them back to 1)
+			if (t == TutorialType.HowToUseAndLevelUpBag)
+				Assert.Equal(new[] { 13, 13 }, new[] { (int)GameData.localCurrentGun.getLevel(), (int)GameData.localCurrentBag.getLevel() });
 		}
 		NoExceptions();
 		Assert.Equal(LocalTutorialIndex.TUTORIAL_FINISH, (int)GameData.localTutorialIndex);
-		// what the steps gave: the dropped gun and bag equipped with three free levels each, the first
-		// floor and room of the tower paid by the tutorial, the free car and buddy bought and seated
-		Assert.Equal(13, (int)GameData.localCurrentGun.getLevel());
-		Assert.Equal(13, (int)GameData.localCurrentBag.getLevel());
+		// what the steps gave: the first floor and room of the tower paid by the tutorial, the free
+		// car and buddy bought and seated
 		Assert.True(GameData.localTowerMap[0].getHasUnlocked());
 		Assert.Equal(1, (int)GameData.localCurrentCar);
 		Assert.Equal(0, (int)GameData.localCurrentTeammateMap[0].getIntValue());
