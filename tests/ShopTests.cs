@@ -36,6 +36,13 @@ public class ShopTests : GameTest
 
 	static int Potions(ConsumeItemType type) { return GameData.getConsumeItemValue(type); }
 
+	/// <summary>The test's own call: the next purchase in the store of the platform is paid.</summary>
+	static void PayNextPurchase(RuntimePlatform platform)
+	{
+		if (platform == RuntimePlatform.Android) AndroidInAppPurchaseManager.NextPurchasePaid = true;
+		else IOSInAppPurchaseManager.NextPurchasePaid = true;
+	}
+
 	[Theory]
 	[InlineData(RuntimePlatform.Android)]
 	[InlineData(RuntimePlatform.IPhonePlayer)]
@@ -86,6 +93,10 @@ public class ShopTests : GameTest
 		ShopScene scene = Open(platform);
 		int diamonds = GameData.diamond;
 		int potions = Potions(ConsumeItemType.RespawningPotion);
+		// no editor platform, whose branch grants without the store, can be set
+		Assert.Throws<ArgumentException>(() => Application.platform = RuntimePlatform.OSXEditor);
+		Assert.Throws<ArgumentException>(() => Application.platform = RuntimePlatform.WindowsEditor);
+		Assert.Equal(platform, Application.platform);
 
 		scene.shop.InAppPurchaseButton((int)UserInAppPurchaseDataEventType.StarterPackA);
 		Engine.RunSeconds(1f);
@@ -93,7 +104,7 @@ public class ShopTests : GameTest
 		Assert.Equal(potions, Potions(ConsumeItemType.RespawningPotion));
 
 		// the refused purchase does not keep the store busy: the next one, paid, goes through
-		AndroidInAppPurchaseManager.NextPurchasePaid = IOSInAppPurchaseManager.NextPurchasePaid = true;
+		PayNextPurchase(platform);
 		scene.shop.InAppPurchaseButton((int)UserInAppPurchaseDataEventType.Diamond_75);
 		Assert.Equal(diamonds + 75, (int)GameData.diamond);
 		NoExceptions();
@@ -113,7 +124,7 @@ public class ShopTests : GameTest
 		Action<BillingResult> keep = r => consumed = r;
 		AndroidInAppPurchaseManager.ActionProductConsumed += keep;
 
-		AndroidInAppPurchaseManager.NextPurchasePaid = IOSInAppPurchaseManager.NextPurchasePaid = true;
+		PayNextPurchase(platform);
 		scene.shop.InAppPurchaseButton((int)pack);
 		AndroidInAppPurchaseManager.ActionProductConsumed -= keep;
 		Engine.RunSeconds(6f);

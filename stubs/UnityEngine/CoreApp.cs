@@ -21,8 +21,19 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		/// <summary>The phone platform the game runs on; the host or a test sets it.</summary>
-		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
+		static RuntimePlatform runningPlatform = RuntimePlatform.Android;
+		/// <summary>The phone platform the game runs on; the host or a test sets it. The editor
+		/// platforms are refused: here the game runs only as a phone build.</summary>
+		public static RuntimePlatform platform
+		{
+			get { return runningPlatform; }
+			set
+			{
+				if (value == RuntimePlatform.OSXEditor || value == RuntimePlatform.WindowsEditor)
+					throw new ArgumentException("The game runs here only as a phone build, not in the editor (" + value + ")");
+				runningPlatform = value;
+			}
+		}
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 		public static string version { get; set; } = "1.0.0";
 		public static int targetFrameRate { get; set; } = -1;
