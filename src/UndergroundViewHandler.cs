@@ -56,10 +56,20 @@ public class UndergroundViewHandler : MonoBehaviour
             SetRoomFrame(boxes[floor], data.getUserRoomMap());
             boxes[floor].gameObject.SetActive(data.getHasUnlocked());
         }
+        RefreshBonusText();
     }
 
+    /// <summary>
+    /// Each building kind's text shows its room count times the kind's add value, in the tower's
+    /// format: "0 %" while no room of that kind is built.
+    /// </summary>
     public void RefreshBonusText()
     {
+        foreach (UndergroundBuildingDatabase building in GameDatabase.undergroundBuildingMap.Values)
+        {
+            ObscuredInt count = GameData.getUndergroundBonusTypeTotalCount(building.getId());
+            bonusText[building.getId()].text = count > 0 ? (count * building.getAddValue()) + "%" : "0 %";
+        }
     }
     
     /// <summary>

@@ -391,4 +391,21 @@ public class TowerTests : GameTest
 		Engine.RunSeconds(1f);
 		NoExceptions();
 	}
+
+	[Fact]
+	public void UndergroundBonusTextShowsTheRoomsOfEachKindTimesItsValue()
+	{
+		UndergroundViewHandler underground = scene.underground;
+		Give(0, 100);
+		underground.OpenMenuButton();
+		Assert.Equal("0 %", underground.bonusText[3].text);
+		foreach (int slot in new[] { 1, 2 })
+		{
+			underground.boxes[1].SelectRoom(slot);
+			underground.createRoomHandler.boxes[3].PurchaseButton();
+		}
+		Engine.RunSeconds(1.5f);
+		Assert.Equal(2 * GameDatabase.undergroundBuildingMap[3].getAddValue() + "%", underground.bonusText[3].text);
+		NoExceptions();
+	}
 }
