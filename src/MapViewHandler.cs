@@ -20,18 +20,14 @@ public class MapViewHandler : MonoBehaviour {
 	}
 
 	private void Refresh(){
-		// Reward preview is the sum 0..currentFloor-1; for floor 5 that is 0+1+2+3+4 = 10.
-		ObscuredInt _specialPointPreReward = 0;
-		for (int i = 0; i < GameData.currentFloor; i++) {
-			_specialPointPreReward += i;
-		}
+		// Reward preview is what ResetButton grants: currentFloor * level.
+		ObscuredInt _specialPointPreReward = GameData.currentFloor * GameData.level;
 
 		specialPointReward.text = _specialPointPreReward.ToString ();
 	}
 
 	public void ResetButton(){
-		// Granted amount is currentFloor * level, which is not the same formula as the previewed
-		// sum.
+		// Granted amount is currentFloor * level, as Refresh previews it.
 		VisualEffectManager.instance.BigSpecialPointReward (true, resetButton.transform.position, GameData.currentFloor  * GameData.level);
 
 		NextDayAnimationHandler.instance.BackToFirstCityButton ();

@@ -208,12 +208,15 @@ public class TowerTests : GameTest
 	}
 
 	[Fact]
-	public void MapResetGrantsChipsAndGoesBackToFloorOne()
+	public void MapResetGrantsTheChipsItShowsAndGoesBackToFloorOne()
 	{
 		GameData.SetCurrentFloor(6);
 		Give(0, 0);
+		scene.map.group.SetActive(false);
+		scene.map.OpenMenuButton();
 		scene.map.ResetButton();
 		Assert.Equal(6 * (int)GameData.level, (int)GameData.specialPoint);
+		Assert.Equal(GameData.specialPoint.ToString(), scene.map.specialPointReward.text);
 		Engine.RunSeconds(0.6f);
 		Assert.Equal(1, (int)GameData.currentFloor);
 		NoExceptions();
