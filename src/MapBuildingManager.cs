@@ -26,6 +26,8 @@ public class MapBuildingManager : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		StartLightMap ();
+		// Applies the saved props setting once at start.
+		propsGroup.SetActive (GameData.localOnCityProps);
 	}
 
 	/// <summary>

@@ -76,6 +76,21 @@ public class SettingTests : GameTest
 	}
 
 	[Fact]
+	public void CityPropsOffIsAppliedAgainAtTheNextStart()
+	{
+		SettingScene scene = StartScene(RuntimePlatform.Android);
+		scene.view.Refresh();
+		scene.view.onCityProps.isOn = false;
+		Engine.Quit();
+		Engine.Reset();
+		StaticHelper.UpdateUserProfile(null);
+
+		scene = StartScene(RuntimePlatform.Android);
+		Assert.False((bool)GameData.localOnCityProps);
+		Assert.False(scene.props.activeSelf);
+	}
+
+	[Fact]
 	public void LinkButtonsOpenTheirAddresses()
 	{
 		SettingScene scene = StartScene(RuntimePlatform.Android);
