@@ -307,6 +307,8 @@ public class MenuViewDetailBoxData : MonoBehaviour
 			this._userTemp.setLevel(this._userTemp.getLevel() + 10);
 			this.Refresh();
 			MenuManager.instance.RefreshScrollRect();
+			BattleManager.instance.player.RefreshPlayerAbility();
+			MenuManager.instance.CheckEnoughToLevelUpEquipment();
 		}
 		else
 		{

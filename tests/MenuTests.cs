@@ -174,6 +174,8 @@ public class MenuTests : GameTest
 		Assert.Equal(11, (int)GameData.localCurrentGun.getLevel());
 		Assert.Equal(0L, (long)GameData.coin);
 		Assert.Equal("Lv.11", detail.itemLevel.text);
+		// the player fights with the new level at once
+		Assert.Equal((double)Formula.getEquipmentValueByLevel(EquipmentType.Gun, 11), (double)scene.battle.player.currentAttack);
 
 		DataObject.UserItemEquipment mask = EquipmentGeneratorManager.RandomCustomEquipment(3, 0, EquipmentType.Mask);
 		var effects = mask.getSpecialEffectMap();
