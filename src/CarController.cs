@@ -535,8 +535,8 @@ public class CarController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Shows the model of car in_index and hides the others; an index without a model changes
-	/// nothing.
+	/// Shows the model of car in_index and hides the others, and the agent drives at that car's
+	/// speed, acceleration and angular speed; an index without a model changes nothing.
 	/// </summary>
 	public void SwitchCar(int in_index)
 	{
@@ -549,6 +549,10 @@ public class CarController : MonoBehaviour {
 				carModels[i].SetActive(i == in_index);
 			}
 		}
+		DataObject.CarDatabase car = GameDatabase.carMap[in_index];
+		navMeshAgent.speed = car.getSpeed();
+		navMeshAgent.acceleration = car.getAcceleration();
+		navMeshAgent.angularSpeed = car.getAngularSpeed();
 	}
 
 	#endregion

@@ -60,7 +60,7 @@ public class FightScene
 		foreach (Button b in NoticeManager.instance.noticeButtons) b.image = b.gameObject.AddComponent<Image>();
 		SmoothCamera.mainCamera = SmoothCamera.instance.gameObject.AddComponent<Camera>();
 		hud.canvas.worldCamera = new GameObject("uiCamera").AddComponent<Camera>();
-		car.gameObject.AddComponent<NavMeshAgent>().speed = 20f;
+		car.gameObject.AddComponent<NavMeshAgent>();	// SwitchCar gives it the car's speed
 		car.currentShop = null;
 		battle.policeCar.gameObject.AddComponent<NavMeshAgent>().speed = 20f;
 

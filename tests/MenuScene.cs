@@ -45,6 +45,7 @@ public class MenuScene
 		battle = Obj<BattleManager>(3, false);
 		battle.car = Obj<CarController>(3, false);
 		for (int i = 0; i < GameDatabase.carMap.Count; i++) battle.car.carModels.Add(new GameObject("car_" + i));
+		battle.car.gameObject.AddComponent<NavMeshAgent>();
 		for (int i = 0; i < 4; i++) battle.players.Add(Human());
 
 		foreach (Type t in new[] { typeof(SettingViewHandler), typeof(ShopViewHandler) })

@@ -260,6 +260,9 @@ public class MenuTests : GameTest
 		scene.car.UseButton();
 		Assert.Equal(2, (int)GameData.localCurrentCar);
 		Assert.True(scene.battle.car.carModels[2].activeSelf);
+		NavMeshAgent agent = scene.battle.car.navMeshAgent;
+		DataObject.CarDatabase car = GameDatabase.carMap[2];
+		Assert.Equal(new float[] { car.getSpeed(), car.getAcceleration(), car.getAngularSpeed() }, new[] { agent.speed, agent.acceleration, agent.angularSpeed });
 		Assert.Equal(0f, (float)scene.battle.player.currnetCoinBonus);
 		Assert.True(detail.usingGroup.activeSelf);
 		NoExceptions();

@@ -2,7 +2,8 @@
 // UnityEngine.AI namespace came later). There is no baked NavMesh here, so the whole world counts
 // as walkable: SamplePosition finds the point itself, and an agent drives its transform in a
 // straight line toward its destination at `speed` units per second in its Update, stopping within
-// `stoppingDistance`. Arriving, or disabling the agent, clears its path.
+// `stoppingDistance` (acceleration and angularSpeed are kept, not simulated). Arriving, or
+// disabling the agent, clears its path.
 namespace UnityEngine
 {
 	public struct NavMeshHit
@@ -30,6 +31,8 @@ namespace UnityEngine
 		bool hasTarget;
 
 		public float speed { get; set; } = 3.5f;
+		public float acceleration { get; set; }
+		public float angularSpeed { get; set; }
 		public float stoppingDistance { get; set; }
 		public bool updateRotation { get; set; } = true;
 		public bool isStopped { get; set; }
