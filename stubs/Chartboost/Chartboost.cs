@@ -6,7 +6,6 @@ namespace ChartboostSDK {
 
 	public sealed class CBLocation {
 
-		public static readonly CBLocation Default = new CBLocation("Default");
 		public static readonly CBLocation MainMenu = new CBLocation("Main Menu");
 
 		private readonly string name;

@@ -43,10 +43,5 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		{
 			return value.ToString();
 		}
-
-		public string ToString(string format)
-		{
-			return value.ToString(format);
-		}
 	}
 }

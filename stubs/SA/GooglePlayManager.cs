@@ -26,9 +26,9 @@ public class GP_LeaderboardResult : GooglePlayResult {
 	public string LeaderboardId { get; private set; }
 }
 
-public enum GPAchievementType { TYPE_STANDARD, TYPE_INCREMENTAL }
+public enum GPAchievementType { TYPE_STANDARD }
 
-public enum GPAchievementState { STATE_UNLOCKED, STATE_REVEALED, STATE_HIDDEN }
+public enum GPAchievementState { STATE_UNLOCKED }
 
 public class GPAchievement {
 

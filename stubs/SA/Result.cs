@@ -23,6 +23,5 @@ namespace SA.Common.Models {
 
 		public Error Error { get; private set; }
 		public bool IsSucceeded { get { return Error == null; } }
-		public bool IsFailed { get { return Error != null; } }
 	}
 }

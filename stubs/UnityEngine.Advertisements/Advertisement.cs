@@ -7,7 +7,6 @@ namespace UnityEngine.Advertisements {
 
 	public enum ShowResult {
 		Failed,
-		Skipped,
 		Finished
 	}
 
@@ -22,24 +21,8 @@ namespace UnityEngine.Advertisements {
 		// How many videos played to the end.
 		public static int FinishedViews;
 
-		public static bool IsReady() {
-			return !NoAdReady;
-		}
-
 		public static bool IsReady(string placementId) {
 			return !NoAdReady;
-		}
-
-		public static void Show() {
-			Show(null, null);
-		}
-
-		public static void Show(string placementId) {
-			Show(placementId, null);
-		}
-
-		public static void Show(ShowOptions options) {
-			Show(null, options);
 		}
 
 		public static void Show(string placementId, ShowOptions options) {

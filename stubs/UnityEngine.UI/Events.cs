@@ -17,9 +17,6 @@ namespace UnityEngine.Events
 		readonly List<UnityAction> listeners = new List<UnityAction>();
 
 		public void AddListener(UnityAction call) { listeners.Add(call); }
-		/// <summary>Removes the listeners equal to call (same method on the same target).</summary>
-		public void RemoveListener(UnityAction call) { listeners.RemoveAll(l => l.Equals(call)); }
-		public void RemoveAllListeners() { listeners.Clear(); }
 		public void Invoke()
 		{
 			foreach (UnityAction l in listeners.ToArray()) l();
@@ -34,7 +31,6 @@ namespace UnityEngine.Events
 		public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
 		/// <summary>Removes the listeners equal to call (same method on the same target).</summary>
 		public void RemoveListener(UnityAction<T0> call) { listeners.RemoveAll(l => l.Equals(call)); }
-		public void RemoveAllListeners() { listeners.Clear(); }
 		public void Invoke(T0 arg0)
 		{
 			foreach (UnityAction<T0> l in listeners.ToArray()) l(arg0);

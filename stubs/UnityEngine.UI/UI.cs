@@ -117,13 +117,11 @@ namespace UnityEngine.UI
 		{
 			public string text;
 			public Sprite image;
-			public OptionData() { }
 			public OptionData(string text) { this.text = text; }
 			public OptionData(string text, Sprite image) { this.text = text; this.image = image; }
 		}
 
 		int selected;
-		GameObject list;
 		public List<OptionData> options = new List<OptionData>();
 		public DropdownEvent onValueChanged = new DropdownEvent();
 
@@ -141,27 +139,14 @@ namespace UnityEngine.UI
 			}
 		}
 
-		/// <summary>Opens the list of options: a child object "Dropdown List".</summary>
-		public void Show()
-		{
-			if (list != null || !isActiveAndEnabled || !interactable) return;
-			list = new GameObject("Dropdown List");
-			list.transform.SetParent(transform, false);
-		}
-
-		/// <summary>Closes the list of options if it is open.</summary>
-		public void Hide()
-		{
-			if (list != null) Destroy(list);
-			list = null;
-		}
+		/// <summary>Closes the list of options; nothing opens it here.</summary>
+		public void Hide() { }
 
 		internal override Object ShallowCopy()
 		{
 			Dropdown copy = (Dropdown)base.ShallowCopy();
 			copy.onValueChanged = new DropdownEvent();
 			copy.options = options.ConvertAll(o => new OptionData(o.text, o.image));
-			copy.list = null;
 			return copy;
 		}
 	}
@@ -176,7 +161,7 @@ namespace UnityEngine.UI
 
 	public class ScrollRect : UIBehaviour
 	{
-		public enum MovementType { Unrestricted, Elastic, Clamped }
+		public enum MovementType { Elastic, Clamped }
 
 		public RectTransform content;
 		public MovementType movementType = MovementType.Elastic;
@@ -184,7 +169,7 @@ namespace UnityEngine.UI
 
 	public class CanvasScaler : UIBehaviour
 	{
-		public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
+		public enum ScaleMode { ConstantPixelSize }
 
 		public ScaleMode uiScaleMode = ScaleMode.ConstantPixelSize;
 		public float scaleFactor = 1f;

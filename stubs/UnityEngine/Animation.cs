@@ -1,6 +1,6 @@
 // Stand-in for Unity's animation components: UnityEngine.Animator (with RuntimeAnimatorController,
 // AnimationClip and AnimatorStateInfo) and the legacy UnityEngine.Animation. Nothing is animated:
-// they keep which state or clip was last played, on which layer and at what speed, so the game's
+// the Animator keeps which state was last played, on which layer and at what speed, so the game's
 // checks and the tests can read it. Controllers and clips are art: an Animator starts with an empty
 // controller (no clips) unless a test gives it one.
 using System.Collections.Generic;
@@ -49,7 +49,6 @@ namespace UnityEngine
 		}
 
 		public void Play(string stateName) { Enter(stateName, -1); }
-		public void Play(string stateName, int layer) { Enter(stateName, layer); }
 		public void Play(string stateName, int layer, float normalizedTime) { Enter(stateName, layer); }
 		public void CrossFade(string stateName, float transitionDuration) { Enter(stateName, -1); }
 		public void CrossFade(string stateName, float transitionDuration, int layer, float normalizedTime) { Enter(stateName, layer); }
@@ -70,12 +69,9 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>The legacy animation component: remembers the clip it plays.</summary>
+	/// <summary>The legacy animation component: Play plays nothing.</summary>
 	public class Animation : Behaviour
 	{
-		string current;
-		public bool isPlaying { get { return current != null; } }
-		public bool IsPlaying(string name) { return current == name; }
-		public bool Play(string animation) { current = animation; return true; }
+		public bool Play(string animation) { return true; }
 	}
 }

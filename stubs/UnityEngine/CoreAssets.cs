@@ -1,5 +1,5 @@
-// Stand-in for Unity's asset types (Texture, Texture2D, Sprite, Material, Mesh, AudioClip, Font,
-// Shader): blank placeholders that carry the values the game sets on them.
+// Stand-in for Unity's asset types (Texture, Texture2D, Sprite, Material, Mesh, AudioClip, Font):
+// blank placeholders that carry the values the game sets on them.
 using System;
 using System.Collections.Generic;
 
@@ -21,12 +21,6 @@ namespace UnityEngine
 	{
 		public Texture2D texture { get; set; } = new Texture2D();
 		public Rect rect { get { return new Rect(0, 0, texture.width, texture.height); } }
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, name = texture == null ? "" : texture.name }; }
-	}
-
-	public class Shader : Object
-	{
-		public static Shader Find(string name) { return new Shader { name = name }; }
 	}
 
 	public class Material : Object
@@ -37,12 +31,9 @@ namespace UnityEngine
 		{
 			mainTexture = source.mainTexture;
 			color = source.color;
-			shader = source.shader;
 			name = source.name;
 			foreach (var p in source.colors) colors[p.Key] = p.Value;
 		}
-		public Material(Shader shader) { this.shader = shader; }
-		public Shader shader { get; set; }
 		public Texture mainTexture { get; set; }
 		public Color color { get; set; } = Color.white;
 		public void SetColor(string property, Color c) { colors[property] = c; if (property == "_Color") color = c; }
@@ -54,8 +45,6 @@ namespace UnityEngine
 		public Vector3 center, size;
 		public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
 		public Vector3 extents { get { return size * 0.5f; } }
-		public Vector3 min { get { return center - extents; } }
-		public Vector3 max { get { return center + extents; } }
 	}
 
 	public class Mesh : Object

@@ -1,7 +1,7 @@
 // Stand-in for the Unity player loop: MonoBehaviour with its messages (Awake, OnEnable, Start,
-// Update, LateUpdate, OnDisable, OnDestroy, OnApplicationQuit/Pause), coroutines (null,
-// WaitForSeconds, WaitForEndOfFrame, nested coroutines, custom yield instructions), Invoke and
-// InvokeRepeating, Time, and Engine: the one class that the host and the tests call to run frames.
+// Update, LateUpdate, OnDisable, OnDestroy, OnApplicationQuit/Focus), coroutines (null,
+// WaitForSeconds, WaitForEndOfFrame, nested coroutines, custom yield instructions), Time, and
+// Engine: the one class that the host and the tests call to run frames.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,13 +13,11 @@ namespace UnityEngine
 	{
 		internal bool awoken, started;
 		internal List<Coroutine> coroutines = new List<Coroutine>();
-		internal List<Engine.PendingInvoke> invokes = new List<Engine.PendingInvoke>();
 
 		internal void ResetRuntimeState()
 		{
 			awoken = started = false;
 			coroutines = new List<Coroutine>();
-			invokes = new List<Engine.PendingInvoke>();
 		}
 
 		public Coroutine StartCoroutine(IEnumerator routine)
@@ -29,34 +27,11 @@ namespace UnityEngine
 			c.Step(Engine.Phase.Start);
 			return c;
 		}
-		public Coroutine StartCoroutine(string methodName)
-		{
-			MethodInfo m = Engine.FindMethod(GetType(), methodName);
-			return StartCoroutine((IEnumerator)m.Invoke(this, null));
-		}
-		public void StopCoroutine(Coroutine routine) { if (routine != null) { routine.finished = true; coroutines.Remove(routine); } }
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine c in coroutines.ToArray())
-				if (c.Owns(routine)) StopCoroutine(c);
-		}
-		public void StopCoroutine(string methodName)
-		{
-			foreach (Coroutine c in coroutines.ToArray())
-				if (c.methodName == methodName) StopCoroutine(c);
-		}
 		public void StopAllCoroutines()
 		{
 			foreach (Coroutine c in coroutines) c.finished = true;
 			coroutines.Clear();
 		}
-
-		public void Invoke(string methodName, float time) { invokes.Add(new Engine.PendingInvoke { method = methodName, due = Time.time + time, repeat = -1f }); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { invokes.Add(new Engine.PendingInvoke { method = methodName, due = Time.time + time, repeat = repeatRate }); }
-		public void CancelInvoke() { invokes.Clear(); }
-		public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.method == methodName); }
-		public bool IsInvoking(string methodName) { return invokes.Exists(i => i.method == methodName); }
-		public bool IsInvoking() { return invokes.Count > 0; }
 
 		public static void print(object message) { Debug.Log(message); }
 	}
@@ -85,7 +60,6 @@ namespace UnityEngine
 		readonly MonoBehaviour owner;
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal bool finished;
-		internal string methodName;
 		object waitingOn;
 		float resumeAt;
 
@@ -93,10 +67,7 @@ namespace UnityEngine
 		{
 			this.owner = owner;
 			stack.Push(routine);
-			methodName = Engine.IteratorMethodName(routine);
 		}
-
-		internal bool Owns(IEnumerator e) { foreach (IEnumerator s in stack) if (ReferenceEquals(s, e)) return true; return false; }
 
 		bool Ready(Engine.Phase phase)
 		{
@@ -151,7 +122,6 @@ namespace UnityEngine
 		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }
 		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
 	}
 
 	public static class Time
@@ -171,7 +141,6 @@ namespace UnityEngine
 	public static class Engine
 	{
 		internal enum Phase { Start, Update, EndOfFrame }
-		internal class PendingInvoke { public string method; public float due; public float repeat; }
 
 		static readonly List<GameObject> sceneObjects = new List<GameObject>();
 		static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
@@ -207,7 +176,7 @@ namespace UnityEngine
 			while (Time.unscaledTime < end) Step();
 		}
 
-		/// <summary>One frame: Start, Update, coroutines and invokes, LateUpdate, end of frame, destroys.</summary>
+		/// <summary>One frame: Start, Update, coroutines, LateUpdate, end of frame, destroys.</summary>
 		public static void Step()
 		{
 			Time.frameCount++;
@@ -224,7 +193,6 @@ namespace UnityEngine
 			{
 				if (b.destroyed) continue;
 				foreach (Coroutine c in b.coroutines.ToArray()) if (b.gameObject.activeInHierarchy) c.Step(Phase.Update);
-				RunInvokes(b);
 			}
 			foreach (MonoBehaviour b in LiveBehaviours())
 				if (b.isActiveAndEnabled && !b.destroyed) CallMessage(b, "LateUpdate", null);
@@ -232,9 +200,6 @@ namespace UnityEngine
 				foreach (Coroutine c in b.coroutines.ToArray()) if (!b.destroyed) c.Step(Phase.EndOfFrame);
 			ProcessDestroys();
 		}
-
-		/// <summary>Sends OnApplicationPause(pause) to every active behaviour, as the phone does when the game goes to the background.</summary>
-		public static void Pause(bool pause) { Broadcast("OnApplicationPause", pause); }
 
 		/// <summary>Sends OnApplicationFocus(focus) to every active behaviour, as the phone does when the game loses or regains the screen.</summary>
 		public static void Focus(bool focus) { Broadcast("OnApplicationFocus", focus); }
@@ -246,16 +211,6 @@ namespace UnityEngine
 		{
 			foreach (MonoBehaviour b in LiveBehaviours())
 				if (b.isActiveAndEnabled) CallMessage(b, message, arg);
-		}
-
-		static void RunInvokes(MonoBehaviour b)
-		{
-			foreach (PendingInvoke inv in b.invokes.ToArray())
-			{
-				if (Time.time < inv.due || !b.invokes.Contains(inv)) continue;
-				if (inv.repeat > 0f) inv.due += inv.repeat; else b.invokes.Remove(inv);
-				if (b.isActiveAndEnabled) CallMessage(b, inv.method, null);
-			}
 		}
 
 		static List<MonoBehaviour> LiveBehaviours()
@@ -301,13 +256,6 @@ namespace UnityEngine
 				return;
 			}
 			if (result is IEnumerator && c is MonoBehaviour) ((MonoBehaviour)c).StartCoroutine((IEnumerator)result);
-		}
-
-		internal static string IteratorMethodName(IEnumerator e)
-		{
-			string n = e.GetType().Name;
-			int a = n.IndexOf('<'), b = n.IndexOf('>');
-			return a >= 0 && b > a ? n.Substring(a + 1, b - a - 1) : n;
 		}
 
 		// ---- activation ----
@@ -382,7 +330,6 @@ namespace UnityEngine
 					if (b != null)
 					{
 						b.StopAllCoroutines();
-						b.CancelInvoke();
 						if (wasActive && b.enabled && b.awoken) CallMessage(b, "OnDisable", null);
 						if (b.awoken) CallMessage(b, "OnDestroy", null);
 					}
@@ -401,7 +348,6 @@ namespace UnityEngine
 				if (b != null)
 				{
 					b.StopAllCoroutines();
-					b.CancelInvoke();
 					if (b.isActiveAndEnabled && b.awoken) CallMessage(b, "OnDisable", null);
 					if (b.awoken) CallMessage(b, "OnDestroy", null);
 				}

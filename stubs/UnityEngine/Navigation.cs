@@ -39,12 +39,6 @@ namespace UnityEngine
 		public Vector3 velocity { get; set; }
 		public bool hasPath { get; private set; }
 
-		public Vector3 destination
-		{
-			get { return hasTarget ? target : transform.position; }
-			set { SetDestination(value); }
-		}
-
 		/// <summary>Straight-line distance from the agent to its destination (0 with none).</summary>
 		public float remainingDistance { get { return hasTarget ? Vector3.Distance(transform.position, target) : 0f; } }
 

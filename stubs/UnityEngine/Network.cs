@@ -1,6 +1,6 @@
 // Stand-in for Unity's UnityEngine.WWW and WWWForm: real HTTP with System.Net.Http on a background
 // task (GET, or POST of the form's fields as application/x-www-form-urlencoded). A coroutine that
-// yields a WWW resumes once the request has ended (isDone); a failure sets `error`, a success
+// yields a WWW resumes once the request has ended; a failure sets `error`, a success
 // leaves it null.
 // The game asks for its fixed server address (WWW.gameServerHost). Such a request goes to the base
 // address in the environment variable GAME_SERVER_URL (e.g. http://127.0.0.1:8080) instead: scheme,
@@ -50,9 +50,7 @@ namespace UnityEngine
 		byte[] body = new byte[0];
 
 		public string url { get; private set; }
-		public bool isDone { get { return done; } }
 		public string error { get; private set; }
-		public byte[] bytes { get { return done ? body : new byte[0]; } }
 		public string text { get { return done ? Encoding.UTF8.GetString(body) : ""; } }
 		public override bool keepWaiting { get { return !done; } }
 

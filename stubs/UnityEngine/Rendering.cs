@@ -1,7 +1,7 @@
 // Stand-in for Unity's rendering components (UnityEngine.Camera, Renderer, MeshRenderer,
 // SkinnedMeshRenderer, SpriteRenderer, TrailRenderer, MeshFilter, Light, ParticleSystem) and
 // LayerMask. Nothing is drawn: the components keep the values the game sets (materials, meshes,
-// colours, lightmap data, emission rate, play state), Camera projects points with a plain
+// colours, lightmap data, emission rate), Camera projects points with a plain
 // perspective (or orthographic) projection of the screen size, and a renderer's bounds come from
 // its mesh and transform.
 using System;
@@ -75,7 +75,6 @@ namespace UnityEngine
 		Material[] shared = new Material[0];
 		bool instanced;
 
-		public bool enabled { get; set; } = true;
 		/// <summary>Baked lightmap slot; -1 is none.</summary>
 		public int lightmapIndex { get; set; } = -1;
 		/// <summary>Scale (x, y) and offset (z, w) of the object in its lightmap.</summary>
@@ -119,7 +118,7 @@ namespace UnityEngine
 			{
 				Material s = shared[i];
 				shared[i] = s == null ? new Material { name = "Default-Material (Instance)" }
-					: new Material(s) { name = s.name + " (Instance)", shader = s.shader };
+					: new Material(s) { name = s.name + " (Instance)" };
 			}
 			instanced = true;
 		}
@@ -175,7 +174,6 @@ namespace UnityEngine
 
 	public class SpriteRenderer : Renderer
 	{
-		public Sprite sprite { get; set; }
 		public Color color { get; set; } = Color.white;
 	}
 
@@ -191,17 +189,12 @@ namespace UnityEngine
 
 	public class Light : Behaviour { }
 
-	/// <summary>Effects are not simulated: the system keeps its play state and emission settings.
-	/// It plays while its object is active unless stopped (Unity's "play on awake").</summary>
+	/// <summary>Effects are not simulated: the system keeps its emission rate.</summary>
 	public class ParticleSystem : Component
 	{
-		bool stopped;
-		internal bool emissionEnabled = true;
 		internal MinMaxCurve emissionRate = new MinMaxCurve(10f);
 
-		public bool isPlaying { get { return !stopped && gameObject != null && gameObject.activeInHierarchy; } }
-		public void Play() { stopped = false; }
-		public void Stop() { stopped = true; }
+		public void Play() { }
 
 		public EmissionModule emission { get { return new EmissionModule(this); } }
 
@@ -210,18 +203,14 @@ namespace UnityEngine
 		{
 			readonly ParticleSystem system;
 			internal EmissionModule(ParticleSystem system) { this.system = system; }
-			public bool enabled { get { return system.emissionEnabled; } set { system.emissionEnabled = value; } }
 			/// <summary>Particles emitted per second.</summary>
 			public MinMaxCurve rate { get { return system.emissionRate; } set { system.emissionRate = value; } }
 		}
 
 		public struct MinMaxCurve
 		{
-			public float constantMin, constantMax;
-			public MinMaxCurve(float constant) { constantMin = constantMax = constant; }
-			public MinMaxCurve(float min, float max) { constantMin = min; constantMax = max; }
-			public float constant { get { return constantMax; } set { constantMin = constantMax = value; } }
-			public static implicit operator MinMaxCurve(float constant) { return new MinMaxCurve(constant); }
+			public float constantMax;
+			public MinMaxCurve(float constant) { constantMax = constant; }
 		}
 	}
 
