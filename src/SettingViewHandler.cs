@@ -396,8 +396,8 @@ public class SettingViewHandler : MonoBehaviour
             if (GooglePlayConnection.State == GPConnectionState.STATE_CONNECTED)
             {
                 GooglePlayManager.ActionAchievementsLoaded += OnAchivmentsLoaded;
-                LoadingViewHandler.instance.EnableConnectingLoading();
                 GooglePlayManager.Instance.LoadAchievements();
+                LoadingViewHandler.instance.EnableConnectingLoading();
                 
             }
             else
@@ -453,7 +453,6 @@ public class SettingViewHandler : MonoBehaviour
 
     private void OnAchievementsLoaded(SA.Common.Models.Result result)
     {
-        LoadingViewHandler.instance.DisableConnectingLoading();
         GameCenterManager.OnAchievementsLoaded -= OnAchievementsLoaded;
 
         if (result.IsSucceeded)

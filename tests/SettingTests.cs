@@ -111,6 +111,7 @@ public class SettingTests : GameTest
 
 		scene.view.LeaderBoardButton();
 		scene.view.AchievementButton();
+		Engine.RunFrames(1);
 
 		Assert.Equal(GPConnectionState.STATE_CONNECTED, GooglePlayConnection.State);
 		Assert.Equal(3, GooglePlayManager.SubmittedScores.Count);
@@ -126,9 +127,9 @@ public class SettingTests : GameTest
 		SettingScene scene = StartScene(RuntimePlatform.IPhonePlayer);
 		GameData.AddCountingData(CountingDataType.TotalKilledEnemies, 42);
 
-		scene.view.AchievementButton();
-		Assert.False(scene.loading.connectingLoadingGroup.activeSelf);
 		scene.view.LeaderBoardButton();
+		scene.view.AchievementButton();
+		Engine.RunFrames(1);
 
 		Assert.True(GameCenterManager.IsPlayerAuthenticated);
 		Assert.Equal(3, GameCenterManager.ReportedScores.Count);

@@ -78,12 +78,10 @@ public static class GameCenterManager {
 		a.Progress = Math.Max(a.Progress, percent);
 	}
 
+	// The list comes back on the next frame, as the plug-in answers later.
 	public static void LoadAchievements() {
-		if (!IsPlayerAuthenticated) {
-			OnAchievementsLoaded(new Result(new Error(0, "Player is not authenticated")));
-			return;
-		}
-		OnAchievementsLoaded(new Result());
+		Result result = IsPlayerAuthenticated ? new Result() : new Result(new Error(0, "Player is not authenticated"));
+		PluginStandInCallbacks.NextFrame(() => OnAchievementsLoaded(result));
 	}
 
 	public static void ShowLeaderboards() {

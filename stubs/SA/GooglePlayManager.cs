@@ -87,12 +87,12 @@ public class GooglePlayManager : Singleton<GooglePlayManager> {
 		a.State = GPAchievementState.STATE_UNLOCKED;
 	}
 
+	// The list comes back on the next frame, as the plug-in answers later.
 	public void LoadAchievements() {
-		if (!IsConnected) {
-			ActionAchievementsLoaded(new GooglePlayResult(false, "Player is not connected"));
-			return;
-		}
-		ActionAchievementsLoaded(new GooglePlayResult(true, "Achievements loaded"));
+		GooglePlayResult result = IsConnected
+			? new GooglePlayResult(true, "Achievements loaded")
+			: new GooglePlayResult(false, "Player is not connected");
+		PluginStandInCallbacks.NextFrame(() => ActionAchievementsLoaded(result));
 	}
 
 	public void ShowLeaderBoardsUI() {

@@ -1,6 +1,7 @@
-// Helper of the plug-in stand-ins (not a vendor type): some plug-in calls answer asynchronously and the
-// game subscribes to the answer only after the call (Android product details, Heyzap and AdColony
-// video results). Those answers are queued here and delivered on the next frame's Update.
+// Helper of the plug-in stand-ins (not a vendor type): some plug-in calls answer asynchronously, and the
+// game may subscribe to the answer only after the call or open a loading view after it (Android product
+// details, the achievement lists, Heyzap and AdColony video results). Those answers are queued here and
+// delivered on the next frame's Update.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
