@@ -61,7 +61,7 @@ public class CaptureTests : GameTest
 		string body = "id=" + id + "&name=" + name + "&defensepower=" + dp + "&attackscore=" + attack + "&ceoid=2&countryid=0&level=" + level
 			+ "&teamids=0,-1,-1,-1&teamlevels=1,1,1,1&bosslevel=1&equipmentids=0,0,0,0&value=" + Md5Functions.ComputeHash((dp + attack) + "YOUR_SECRET_KEY" + id);
 		using (HttpClient client = new HttpClient())
-			Assert.True(client.PostAsync(server.url + "/rungun/capturemaprank_submit.php", new StringContent(body, Encoding.UTF8, "application/x-www-form-urlencoded")).Result.IsSuccessStatusCode);
+			Assert.True(client.PostAsync(server.url + "/any/capturemaprank_submit.php", new StringContent(body, Encoding.UTF8, "application/x-www-form-urlencoded")).Result.IsSuccessStatusCode);
 	}
 
 	static void Give(long coin, int diamond)

@@ -1,5 +1,6 @@
-// Stand-in for the game's own server (the scripts under /rungun/ at the fixed address in the code):
-// a small HTTP server on 127.0.0.1 for the WWW stand-in (point GAME_SERVER_URL at it). It answers
+// Stand-in for the game's own server (the scripts under the top folder of the fixed address in the
+// code): a small HTTP server on 127.0.0.1 for the WWW stand-in (point GAME_SERVER_URL at it). It
+// routes on what follows that folder, whatever its name, and answers
 //   android/version.txt, ios/version.txt   the version a setting names (404 when none is named)
 //   networkcheck_get.php                   808052210, the number GameController.NetworkCheck expects
 //   capturemaprank_submit.php              keeps the posted entry (one per player id, checksum checked)
@@ -133,31 +134,32 @@ public class GameServer
 	string Handle(string in_path, NameValueCollection in_form, out int status)
 	{
 		status = 200;
+		int folderEnd = in_path.IndexOf('/', 1);
 		lock (entries)
 		{
-			switch (in_path)
+			switch (folderEnd < 0 ? "" : in_path.Substring(folderEnd + 1))
 			{
-				case "/rungun/android/version.txt":
-				case "/rungun/ios/version.txt":
+				case "android/version.txt":
+				case "ios/version.txt":
 					if (version != null) return version + "\n";
 					break;
-				case "/rungun/networkcheck_get.php":
+				case "networkcheck_get.php":
 					return NetworkCheckAnswer;
-				case "/rungun/capturemaprank_submit.php":
+				case "capturemaprank_submit.php":
 					return Submit(in_form, out status);
-				case "/rungun/capturemapfindenemy_get.php":
+				case "capturemapfindenemy_get.php":
 					long me = Long(in_form["playerid"]);
 					int level = (int)Long(in_form["level"]);
 					return Rows(entries.Values.Where(e => e.id != me)
 						.OrderBy(e => Math.Abs(e.level - level)).ThenBy(e => e.id).Take(RivalCount));
-				case "/rungun/capturemapattacker_get.php":
+				case "capturemapattacker_get.php":
 					return Rows(InCountry(in_form).OrderByDescending(e => e.attackScore).ThenBy(e => e.id).Take(RankListSize));
-				case "/rungun/capturemapdefender_get.php":
+				case "capturemapdefender_get.php":
 					return Rows(InCountry(in_form).OrderByDescending(e => e.defensePower).ThenBy(e => e.id).Take(RankListSize));
-				case "/rungun/capturemapattackermyrank_get.php":
+				case "capturemapattackermyrank_get.php":
 					long attack = Long(in_form["myscore"]);
 					return (InCountry(in_form).Count(e => e.attackScore > attack) + 1) + "\n";
-				case "/rungun/capturemapdefendermyrank_get.php":
+				case "capturemapdefendermyrank_get.php":
 					long dp = Long(in_form["myscore"]);
 					return (InCountry(in_form).Count(e => e.defensePower > dp) + 1) + "\n";
 			}
