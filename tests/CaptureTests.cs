@@ -39,6 +39,8 @@ public class CaptureTests : GameTest
 			.Where(t => UnityEngine.Object.FindObjectOfType(t) == null).ToArray());
 		capture = CaptureViewHandler.instance;
 		capture.boxes.RemoveRange(4, capture.boxes.Count - 4);
+		// a rank row shows the 4 defenders of a team
+		foreach (CaptureViewRankBoxData row in capture.rankHandler.boxes.Append(capture.rankHandler.playerData)) Array.Resize(ref row.defenderIcons, 4);
 		if (capture.pvpWorldButton.image == null) capture.pvpWorldButton.gameObject.AddComponent<Image>();
 		GameData.localPlayerInfoMap[0].setUserPvpTutorial(true);
 		GameData.SetCountingData(CountingDataType.HighestCityLevel, 36);
@@ -151,6 +153,7 @@ public class CaptureTests : GameTest
 	public void PvpResultAppliesScoreBattleLogAndTimers(bool win)
 	{
 		Scene();
+		CapturePvpResultHandler.instance.group.SetActive(false);
 		GameData.capturePvpLocationData = new CaptureMapPvpData { id = 1, playerId = 77, playerName = "Rival", defensePower = 400, level = 5 };
 		GameData.localCaptureLocation[1].setPlayerId(77);
 		GameData.localCaptureLocation[1].setPlayerName("Rival");
