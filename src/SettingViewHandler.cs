@@ -453,6 +453,7 @@ public class SettingViewHandler : MonoBehaviour
 
     private void OnAchievementsLoaded(SA.Common.Models.Result result)
     {
+        LoadingViewHandler.instance.DisableConnectingLoading();
         GameCenterManager.OnAchievementsLoaded -= OnAchievementsLoaded;
 
         if (result.IsSucceeded)

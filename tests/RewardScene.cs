@@ -27,6 +27,7 @@ public class RewardScene
 			typeof(AchievementManager), typeof(CombineAdsManager), typeof(MenuManager), typeof(TowerViewHandler), typeof(ShopViewHandler),
 			typeof(CaptureViewHandler), typeof(CityNameAnimationHandler), typeof(TeammateViewHandler));
 		GameController.instance.enabled = false;
+		BattleManager.instance.car.gameObject.AddComponent<NavMeshAgent>();
 		// the views start closed; buttons carry their image and animated objects their animator, as in the scene
 		foreach (MonoBehaviour b in Object.FindObjectsOfType<MonoBehaviour>())
 		{

@@ -127,16 +127,16 @@ public class SettingTests : GameTest
 		SettingScene scene = StartScene(RuntimePlatform.IPhonePlayer);
 		GameData.AddCountingData(CountingDataType.TotalKilledEnemies, 42);
 
-		scene.view.LeaderBoardButton();
 		scene.view.AchievementButton();
 		Engine.RunFrames(1);
+		Assert.Equal(1, GameCenterManager.AchievementsShown);
+		Assert.False(scene.loading.connectingLoadingGroup.activeSelf);
+		scene.view.LeaderBoardButton();
 
 		Assert.True(GameCenterManager.IsPlayerAuthenticated);
 		Assert.Equal(3, GameCenterManager.ReportedScores.Count);
 		Assert.Contains(new System.Collections.Generic.KeyValuePair<string, long>("YOUR_TOTAL_KILLED_ENEMIES_LEADERBOARD_ID", 42), GameCenterManager.ReportedScores);
 		Assert.Equal(1, GameCenterManager.LeaderboardsShown);
-		Assert.Equal(1, GameCenterManager.AchievementsShown);
-		Assert.False(scene.loading.connectingLoadingGroup.activeSelf);
 	}
 
 	[Theory]
