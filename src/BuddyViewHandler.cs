@@ -31,13 +31,13 @@ public class BuddyViewHandler : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The panel always reads the carousel's current index, so this is safe to call after any
-	/// scroll.
+	/// The panel reads the index it is given, so it can show any buddy, not only the carousel's
+	/// current one.
 	/// </summary>
 	public void SetDetailInfo (ObscuredInt in_index) {
 		// The same index is used for both the definition map and the player's buddy map, so the
 		// two maps must share their keys.
-		BuddyDatabase _data = GameDatabase.buddyMap[scrollSnapRect.currentIndex];
+		BuddyDatabase _data = GameDatabase.buddyMap[in_index];
 		UserBuddy _userData = GameData.localBuddyMap[_data.getId ()];
 		
 		detailData.buddyName.text = GameLanguageManager.languageMap [_data.getName ()];
