@@ -112,9 +112,11 @@ namespace DataObject {
 				UserUnderground dataCopy = (UserUnderground)copyTarget;
 				//COPY ALL ATTRIBUTE BELOW
 				this.id = dataCopy.getId ();
-				// Rooms are deep copied into new items, but this map is not cleared first, so a
-				// key already present makes Add throw.
-				foreach (KeyValuePair<ObscuredInt, UserUnlockItem> entry in dataCopy.getUserRoomMap()) {
+				// Rooms are deep copied into new items; this map is cleared first so no old
+				// rooms remain.
+				List<KeyValuePair<ObscuredInt, UserUnlockItem>> sourceRooms = new List<KeyValuePair<ObscuredInt, UserUnlockItem>> (dataCopy.getUserRoomMap ());
+				userRoomMap.Clear ();
+				foreach (KeyValuePair<ObscuredInt, UserUnlockItem> entry in sourceRooms) {
 					UserUnlockItem item = new UserUnlockItem ();
 					item.copyFrom (entry.Value);
 					userRoomMap.Add (entry.Key, item);
