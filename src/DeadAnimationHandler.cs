@@ -240,7 +240,7 @@ public class DeadAnimationHandler : MonoBehaviour {
     }
 
     /// <summary>
-    /// Never offers the ad option; the video button is left in whatever state it was in before.
+    /// Never offers the ad option; the video button is always hidden.
     /// </summary>
     public void StartCapturePvpAnimation () {
         SoundHandler.StopBackgroundMusic();
@@ -261,6 +261,7 @@ public class DeadAnimationHandler : MonoBehaviour {
             diamondButton.gameObject.SetActive(true);
             freeButton.gameObject.SetActive(false);
         }
+        videoButton.gameObject.SetActive(false);
         canvasGroup.alpha = 1f;
         frame.rectTransform.sizeDelta = new Vector2(frame.rectTransform.sizeDelta.x, 0f);
         frame.gameObject.SetActive(true);
