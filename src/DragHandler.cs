@@ -14,14 +14,23 @@ public class DragHandler : MonoBehaviour{
 	public float outerBottom = 10;
 	
 	private Vector3 _dragOrigin;
+	private bool _pressed;
 	public double isHold;
 	private float movementSpeed;
 	public bool isDrag;
 	public Vector3 pos;
 	public Vector3 move;
 	
+	void Update () {
+		if(Input.GetMouseButtonDown(0)){
+			_pressed = true;
+		}
+	}
+	
 	void FixedUpdate () {
 		
+		bool pressed = _pressed;
+		_pressed = false;
 		
 		if(Input.GetMouseButton(0)){
 			isHold += Time.deltaTime * 1;
@@ -30,7 +39,7 @@ public class DragHandler : MonoBehaviour{
 		
 		//drag a page
 		if(cameraDragging){
-			if(Input.GetMouseButtonDown(0)){
+			if(pressed){
 				isHold = 0.0f;
 				_dragOrigin = Input.mousePosition;
 				movementSpeed = dragSpeed;
