@@ -50,7 +50,8 @@ public class EquipmentGeneratorManager {
                 index = Random.Range(0, 11);
                 break;
         }
-		int level = getEquipmentMaxLevel(type, equipment.getQuality());
+		int quality = RandQuality();
+		int level = getEquipmentMaxLevel(type, quality);
 		// 教學期間 固定物品等級=10 與索引=1
 		if (GameData.localTutorialIndex <= 6) {
 			type = EquipmentType.Gun;
@@ -70,7 +71,7 @@ public class EquipmentGeneratorManager {
 		equipment.setIndex (index);
 		equipment.setType ((int)type);
 		equipment.setGunType (gun);
-		equipment.setQuality(RandQuality());
+		equipment.setQuality(quality);
 		equipment.setLevel (level);
 		equipment.setRefreshCount (0);
 		equipment.setIsNewItem (true);
