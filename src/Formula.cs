@@ -218,9 +218,9 @@ public class Formula
 		_class.level = GameData.localBuddyMap[in_index].getLevel();
 		_class.baseHp = _database.getBaseHp();
 		_class.baseAttack = _database.getBaseAttack();
-		// baseDefense already adds the level amount, and defense below adds extraDefense on top of
-		// that.
-		_class.baseDefense = (int)_database.getBaseDefense()+(int)getBuddyAbilityByLevel( _database.getBaseDefense(), _class.level);
+		// baseDefense holds the database value, and defense below adds the level amount as
+		// extraDefense, as with hp and attack.
+		_class.baseDefense = (int)_database.getBaseDefense();
 		_class.extraHp = getBuddyAbilityByLevel( _database.getBaseHp(), _class.level);
 		_class.extraAttack = getBuddyAbilityByLevel( _database.getBaseAttack(), _class.level);
 		_class.extraDefense = getBuddyAbilityByLevel( _database.getBaseDefense(), _class.level);
@@ -249,9 +249,9 @@ public class Formula
 
 	public static ObscuredInt getKilledPoliceExp()
 	{
-		// This starts from the boss value, which already has the experience bonus, and the bonus
-		// is applied again here.
-		ObscuredInt exp = Mathf.FloorToInt(getKilledBossExp()*1.5f);
+		// This starts from the boss base value, before the experience bonus, and the bonus
+		// is applied once here.
+		ObscuredInt exp = Mathf.FloorToInt((int)GameData.currentFloor*3*1.5f);
 		return exp+Mathf.FloorToInt(exp*GameData.localExpBonus);
 	}
 
