@@ -48,8 +48,8 @@ public class GameLanguageManager : MonoBehaviour {
                 string[] param = lines[i].Split(new string[] { "#" }, System.StringSplitOptions.RemoveEmptyEntries);
                 int tmpIndex = -1;
                 // Lines whose first piece is not an integer are skipped. A numeric line with no
-                // text after the id leaves param with one entry, so param[1] throws.
-                if (int.TryParse(param[0], out tmpIndex))
+                // text after the id leaves param with one entry and is skipped too.
+                if (param.Length > 1 && int.TryParse(param[0], out tmpIndex))
                 {
                     // Add throws on a repeated id, so each id must appear once in a file.
                     languageMap.Add(tmpIndex, param[1]);
