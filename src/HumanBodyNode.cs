@@ -126,16 +126,17 @@ public class HumanBodyNode : MonoBehaviour
             bodyName = in_string;
 
             //clear all node
-            for (int i = 0; i < transform.childCount; i++)
+            for (int i = transform.childCount - 1; i >= 0; i--)
             {
                 // The light effects are kept because they sit on this node and get reused, not
                 // reloaded.
                 if (transform.GetChild(i).name != "attackLight" && transform.GetChild(i).name != "hitLight")
                 {
-                    // Destroy takes effect at the end of the frame, so the old children still show
-                    // up in the scan below. ResetAttackNode removes them later, once they are
-                    // null.
-                    Destroy(transform.GetChild(i).gameObject);
+                    // Destroy takes effect at the end of the frame, so the old children are
+                    // detached first to keep them out of the scan below.
+                    Transform tmpOld = transform.GetChild(i);
+                    tmpOld.SetParent(null);
+                    Destroy(tmpOld.gameObject);
                 }
             }
 
@@ -221,11 +222,13 @@ public class HumanBodyNode : MonoBehaviour
             bodyName = in_string;
 
             //clear all node
-            for (int i = 0; i < transform.childCount; i++)
+            for (int i = transform.childCount - 1; i >= 0; i--)
             {
                 if (transform.GetChild(i).name != "attackLight" && transform.GetChild(i).name != "hitLight")
                 {
-                    Destroy(transform.GetChild(i).gameObject);
+                    Transform tmpOld = transform.GetChild(i);
+                    tmpOld.SetParent(null);
+                    Destroy(tmpOld.gameObject);
                 }
             }
 
@@ -363,8 +366,8 @@ public class HumanBodyNode : MonoBehaviour
             var tmpMeshRenderer = tmpRefreshModel.GetComponent<MeshRenderer>();
             var tmpMeshFilter = tmpRefreshModel.GetComponent<MeshFilter>();
             var tmpMeshRenderer2 = tmpRenderer;
-            // tmpRenderer is null when no gun case matched, and GetComponent on it then throws.
-            var tmpMeshFilter2 = tmpRenderer.GetComponent<MeshFilter>();
+            // tmpRenderer is null when no gun case matched, and then no mesh is copied.
+            var tmpMeshFilter2 = tmpRenderer ? tmpRenderer.GetComponent<MeshFilter>() : null;
             if (tmpMeshRenderer && tmpMeshFilter && tmpMeshRenderer2 && tmpMeshFilter2)
             {
                 tmpMeshFilter2.mesh = tmpMeshFilter.mesh;
