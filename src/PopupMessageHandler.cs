@@ -158,6 +158,7 @@ public class PopupMessageHandler : MonoBehaviour {
 		actionMessage.group.SetActive(true);
 		
 		LeanTween.scale(actionMessage.group, Vector3.one*0.2f, 0.5f).setEase(LeanTweenType.punch);
+		actionMessage.singleValueImage.gameObject.SetActive(false);
 		for (int i = 0; i < actionMessage.valueImage.Length; i++) {
 			actionMessage.valueImage[i].gameObject.SetActive(false);
 		}
