@@ -96,6 +96,7 @@ public class SicBoGameHandler : MonoBehaviour
     }
     public void SelectInvestBox(int in_index)
     {
+        if (!_isDone) return;
         // The limit applies to the whole round, not one box: with 9,600 already staked, a 500 chip
         // makes 10,100 and is refused by the 10,000 cap.
         ObscuredLong in_coin = totalInvest + getSelectCoinValue(_selectedCoinIndex);
@@ -135,14 +136,17 @@ public class SicBoGameHandler : MonoBehaviour
         }
     }
     /// <summary>
-    /// Resets stakes and visuals without settling anything; investments must end up with one entry
-    /// per investment text, since both lists are indexed by box.
+    /// Does nothing while a roll is running; otherwise resets stakes and visuals and brings the
+    /// display up to the revenue already credited. investments must end up with one entry per
+    /// investment text, since both lists are indexed by box.
     /// </summary>
     public void CleanButton()
     {
+        if (!_isDone) return;
         SoundHandler.SelectButtonSound();
         investments = new List<ObscuredLong>();
         _tempInvestments = new List<ObscuredLong>();
+        GameData.displayCoin += _tempRevenue;
         _coin = GameData.displayCoin;
         coinText.text = new UnitValue(_coin).value;
         for (int i = 0; i < investmentTexts.Count; i++)
@@ -249,6 +253,7 @@ public class SicBoGameHandler : MonoBehaviour
                     LeanTween.value(diceResult.gameObject, 0f, 10f, 3f).setOnComplete(() =>
                     {
                         ObscuredInt v = 0;
+                        ObscuredLong roundRevenue = 0;
                         for (int i = 0; i < diceValues.Length; i++)
                         {
                             v += diceValues[i];
@@ -260,7 +265,7 @@ public class SicBoGameHandler : MonoBehaviour
                             diceResult.text = diceValues[0].ToString() + "  x3 - " + GameLanguageManager.languageMap[2022];
                             _diceResult = DiceResult.AnyTriple;
                         }
-                        else if (v > 9)
+                        else if (v > 10)
                         {
                             diceResult.text = v.ToString() + " - " + GameLanguageManager.languageMap[2021];
                             _diceResult = DiceResult.Big;
@@ -276,16 +281,17 @@ public class SicBoGameHandler : MonoBehaviour
                             // times its bonus rate, every other box loses its stake.
                             if ((int)_diceResult == i)
                             {
-                                _tempRevenue += investments[i] * bonusRates[i];
+                                roundRevenue += investments[i] * bonusRates[i];
                             }
                             else
                             {
-                                _tempRevenue -= investments[i];
+                                roundRevenue -= investments[i];
                             }
                         }
+                        _tempRevenue += roundRevenue;
                         // Coins are credited here, before EndGameButton runs; EndGameButton only
                         // updates displayCoin and the shown counters.
-                        GameData.AddCoin(_tempRevenue);
+                        GameData.AddCoin(roundRevenue);
                         LeanTween.value(diceResult.gameObject, 0f, 1f, 0.5f).setOnComplete(() =>
                         {
                             // A short delay after settling before the round may end or restart.

@@ -296,6 +296,37 @@ public class TowerTests : GameTest
 		Assert.Equal(0L, (long)sicBo.totalInvest);
 	}
 
+	[Fact]
+	public void SicBoCountsTenAsSmallAndSettlesARepeatedRoundOnce()
+	{
+		SicBoGameHandler sicBo = tower.sicBoGameHandler;
+		Give(20000, 0);
+		sicBo.OpenButton();
+		sicBo.SwitchSelectedCoinButton(2);
+		sicBo.SelectInvestBox(0);
+		Fixed draw = new Fixed(4);
+		Random.source = draw;
+		Random.keepSource = true;
+		sicBo.StartButton();
+		Engine.RunSeconds(3f);	// the first die has stopped on 4
+		draw.value = 3;
+		Engine.RunSeconds(1.5f);
+		// 4-3-3 is ten, which is small: 1000 won
+		Assert.Equal(21000L, (long)GameData.coin);
+
+		// again without ending the round: a stake while the dice roll is refused, 2-2-2 loses 1000
+		draw.value = 2;
+		sicBo.StartButton();
+		Engine.RunSeconds(3.2f);
+		sicBo.SelectInvestBox(1);
+		Assert.Equal(1000L, (long)sicBo.totalInvest);
+		Engine.RunSeconds(1.3f);
+		Assert.Equal(20000L, (long)GameData.coin);
+		sicBo.EndGameButton();
+		Assert.Equal(20000L, (long)GameData.displayCoin);
+		NoExceptions();
+	}
+
 	void Spin(params int[] items)
 	{
 		SlotMachineHandler slot = tower.slotMachineHandler;
