@@ -76,6 +76,7 @@ public class SoundHandler : MonoBehaviour
 				if (temp)
 				{
 					audioSource[index].clip = audioclip;
+					audioSource[index].volume = 1f;
 					audioSource[index].Play();
 				}
 				else
@@ -162,6 +163,7 @@ public class SoundHandler : MonoBehaviour
 				if (temp)
 				{
 					audioSource[index].clip = audioclip;
+					audioSource[index].volume = 1f;
 					audioSource[index].Play();
 				}
 				else
