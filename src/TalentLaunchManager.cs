@@ -40,8 +40,8 @@ public class TalentLaunchManager : MonoBehaviour
         GameObject[] _tempEffect;
 
         // Read once at launch. The impact effects of cases 0, 5, 7, 10, 12 and 13 appear here even
-        // if the projectile followed targets[0].
-        HumanController _aimTarget = InterfaceManager.instance.aimHandler.target;
+        // if the projectile followed targets[0]. The player's aim is not an enemy or boss caster's.
+        HumanController _aimTarget = self.roleType != RoleType.Emeny && self.roleType != RoleType.Boss ? InterfaceManager.instance.aimHandler.target : null;
         if (_talent.getIsActive())
         {
             List<HumanController> targets = new List<HumanController>();
@@ -50,14 +50,14 @@ public class TalentLaunchManager : MonoBehaviour
                 case "player_self":
                     targets.Add(self);
                     break;
-                // Single enemy target. A target picked with the aim handler takes priority over
-                // the one BattleManager chooses for this role. If neither exists, the list stays
-                // empty and every damage case does nothing.
+                // Single enemy target. Unless the caster is an enemy or boss, a target picked with
+                // the aim handler takes priority over the one BattleManager chooses for this role.
+                // If neither exists, the list stays empty and every damage case does nothing.
                 case "enemy_self":
                     HumanController _self = BattleManager.instance.getTarget(self.roleType);
-                    if (InterfaceManager.instance.aimHandler.target != null)
+                    if (_aimTarget != null)
                     {
-                        _self = InterfaceManager.instance.aimHandler.target;
+                        _self = _aimTarget;
                     }
                     if (_self != null)
                     {
