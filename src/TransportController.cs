@@ -18,9 +18,9 @@ public class TransportController : MonoBehaviour {
 	
 	void Update () {
 
-		// Counts as "still driving" only while a path exists and more than 5 units remain; within
-		// 5 units the trip is treated as finished.
-		if(this.navMeshAgent.hasPath && this.navMeshAgent.remainingDistance > 5.0f) {}
+		// Counts as "still driving" while a path is being calculated, or while a path exists and more
+		// than 5 units remain; within 5 units the trip is treated as finished.
+		if((this.navMeshAgent.enabled && this.navMeshAgent.pathPending) || (this.navMeshAgent.hasPath && this.navMeshAgent.remainingDistance > 5.0f)) {}
 		else{
 			if(this._waitTime > 0.0f) {
 				// Agent and model are turned off during the pause so the car neither moves nor

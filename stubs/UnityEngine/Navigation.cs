@@ -38,6 +38,8 @@ namespace UnityEngine
 		public bool isStopped { get; set; }
 		public Vector3 velocity { get; set; }
 		public bool hasPath { get; private set; }
+		/// <summary>Always false: SetDestination finds its straight-line path at once.</summary>
+		public bool pathPending { get { return false; } }
 
 		/// <summary>Straight-line distance from the agent to its destination (0 with none).</summary>
 		public float remainingDistance { get { return hasTarget ? Vector3.Distance(transform.position, target) : 0f; } }
