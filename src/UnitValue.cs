@@ -20,7 +20,7 @@ public class UnitValue {
     }
 
     /// <summary>
-    /// The float, int, ObscuredInt and ObscuredLong constructors all pass through float before
+    /// The float, int and ObscuredInt constructors all pass through float before
     /// widening to double, so those inputs keep only float precision.
     /// </summary>
     public UnitValue(float in_value)
@@ -50,7 +50,7 @@ public class UnitValue {
 
     public UnitValue(ObscuredLong in_value)
     {
-        realValue = (float)(long)in_value;
+        realValue = (double)(long)in_value;
     }
 
     public UnitValue(double in_value)
@@ -93,7 +93,7 @@ public class UnitValue {
     /// </summary>
     public static string LongToRealMoneyValue(ObscuredDouble in_double)
     {
-        string current_value = in_double.ToString();
+        string current_value = System.Math.Truncate((double)in_double).ToString("F0");
 
         string real_value = string.Empty;
         string float_value = string.Empty;
@@ -113,42 +113,35 @@ public class UnitValue {
 
         current_value = real_value = value_string;
 
-        // The thresholds count characters rather than magnitude. 13 or more characters means
-        // trillions, 10 or more billions, and 7 or more millions.
-        if(value_string.Length >= 13)
+        int digit_count = in_double < 0 ? value_string.Length - 1 : value_string.Length;
+
+        // The thresholds count digits rather than magnitude, leaving out a leading '-'. 13 or more
+        // digits means trillions, 10 or more billions, and 7 or more millions.
+        if(digit_count >= 13)
         {
             lock_str = "T";
 
-            // A negative value carries a leading '-' in the string, so one character fewer is cut
-            // from it to keep the sign.
-            if(in_double > 0)
-                value_string = value_string.Substring(0, value_string.Length - 12);
-            else
-                value_string = value_string.Substring(0, value_string.Length - 11);
+            // A negative value carries a leading '-' in the string, which stays in front when the
+            // same number of characters is cut from the end.
+            value_string = value_string.Substring(0, value_string.Length - 12);
 
             // The two decimals are the two digits immediately after the retained leading group.
             // The tail is cut, not rounded.
             float_value = "." + real_value.Substring(real_value.Length - 12, 2);
         }
-        else if(value_string.Length >= 10)
+        else if(digit_count >= 10)
         {
             lock_str = "B";
 
-            if(in_double > 0)
-                value_string = value_string.Substring(0, value_string.Length - 9);
-            else
-                value_string = value_string.Substring(0, value_string.Length - 8);
+            value_string = value_string.Substring(0, value_string.Length - 9);
 
             float_value = "." + real_value.Substring(real_value.Length - 9, 2);
         }
-        else if(value_string.Length >= 7)
+        else if(digit_count >= 7)
         {
             lock_str = "m";
 
-            if(in_double > 0)
-                value_string = value_string.Substring(0, value_string.Length - 6);
-            else
-                value_string = value_string.Substring(0, value_string.Length - 5);
+            value_string = value_string.Substring(0, value_string.Length - 6);
 
             float_value = "." + real_value.Substring(real_value.Length - 6, 2);
         }
@@ -168,7 +161,7 @@ public class UnitValue {
             // when a '-' sign is present.
             if(in_double > 0 && value_string.Length > 3 || in_double < 0 && value_string.Length > 4)
             {
-                if(comma_count_value >= 3)
+                if(comma_count_value >= 3 && value_string[i] != '-')
                 {
                     retFinal += ",";
 
@@ -194,7 +187,7 @@ public class UnitValue {
     /// </summary>
     public static string LongToFullRealMoneyValue(ObscuredDouble in_double)
     {
-        string current_value = in_double.ToString();
+        string current_value = System.Math.Truncate((double)in_double).ToString("F0");
 
         string real_value = string.Empty;
 
@@ -218,7 +211,7 @@ public class UnitValue {
         {
             if(in_double > 0 && value_string.Length > 3 || in_double < 0 && value_string.Length > 4)
             {
-                if(comma_count_value >= 3)
+                if(comma_count_value >= 3 && value_string[i] != '-')
                 {
                     retFinal += ",";
 

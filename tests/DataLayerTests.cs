@@ -59,4 +59,15 @@ public class DataLayerTests : GameTest
 		Assert.Equal(0, SpecialValue.StringToIntValue(SpecialValue.LongValueToString(0)));
 		Assert.Equal(20, SpecialValue.CreateKey().Length);
 	}
+
+	[Fact]
+	public void MoneyTextKeepsLargeAmountsAndCountsTheSignOutOfTheDigits()
+	{
+		Assert.Equal("1,000,000.00<color=red>T</color>", new UnitValue(1e18).value);
+		Assert.Equal("1,000,000,000,000,000,000", new UnitValue(1e18).FullValue);
+		Assert.Equal("123,456,789", new UnitValue((CodeStage.AntiCheat.ObscuredTypes.ObscuredLong)123456789L).FullValue);
+		Assert.Equal("-123,456<color=red></color>", new UnitValue(-123456L).value);
+		Assert.Equal("-1.23<color=red>T</color>", new UnitValue(-1234567890123L).value);
+		Assert.Equal("-123.45<color=red>B</color>", new UnitValue(-123456789012L).value);
+	}
 }
