@@ -1,4 +1,4 @@
-// Issue 10: the game's server through the WWW stand-in and the stand-in server (stubs/GameServer) on
+// The game's server through the WWW stand-in and the stand-in server (stubs/GameServer) on
 // 127.0.0.1: the version check, the network check and capture mode from its buttons.
 using System;
 using System.Linq;

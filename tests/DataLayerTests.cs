@@ -1,4 +1,4 @@
-// Issue 2: the reference tables, the profile's save and load, and the saved value strings.
+// The reference tables, the profile's save and load, and the saved value strings.
 using System.IO;
 using UnityEngine;
 using Xunit;

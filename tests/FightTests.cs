@@ -1,4 +1,4 @@
-// Issue 6: the city loop and the fights, each run from the car's arrival to its reward on the engine
+// The city loop and the fights, each run from the car's arrival to its reward on the engine
 // stand-in, then the rules they rest on (damage, defence, critical, dodge, counter type, respawn costs,
 // the boss reward).
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Issue 5: the menus through their buttons: the title screen, the new character, the equipment menu
+// The menus through their buttons: the title screen, the new character, the equipment menu
 // and its detail panel, buddies, cars, teammates, talents, and the top menus one at a time.
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Issue 7: notices, rewards and timers: the offline reward, TimeManager's ticks, ageing, saves and
+// Notices, rewards and timers: the offline reward, TimeManager's ticks, ageing, saves and
 // reminders, the daily reward, the spin wheel, the treasure and video offer notices, achievements.
 using System.IO;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Issue 11: the settings screen (music, sound and option toggles, links, leaderboard and achievements,
+// The settings screen (music, sound and option toggles, links, leaderboard and achievements,
 // cloud save) and SoundHandler, through the plug-in stand-ins on Android and iOS.
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Issue 8: the shop through its buttons on Android and iOS: buying with diamonds after confirming,
+// The shop through its buttons on Android and iOS: buying with diamonds after confirming,
 // real-money packs through the store stand-ins (unpaid, paid, the same token or receipt again), and
 // the video offers through CombineAdsManager.
 using System;

@@ -1,4 +1,4 @@
-// Issue 3: the start, as the host runs it: a new profile the first time, the same one loaded the second.
+// The start, as the host runs it: a new profile the first time, the same one loaded the second.
 using UnityEngine;
 using Xunit;
 

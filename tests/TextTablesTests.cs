@@ -1,4 +1,4 @@
-// Issue 4: the text tables. Every table loads through the game's own GameLanguageManager and holds
+// The text tables. Every table loads through the game's own GameLanguageManager and holds
 // every id the code reads; the settings dropdown switches the language and refreshes the labels; a
 // new player gets the table of the device language.
 using System.Collections.Generic;

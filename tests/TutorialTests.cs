@@ -1,4 +1,4 @@
-// Issue 12: the tutorial from the introduction to the capture tutorial, and the start of the Game
+// The tutorial from the introduction to the capture tutorial, and the start of the Game
 // scene (GameController.InitGame reaching the city with the tutorial or the offline reward).
 using System;
 using UnityEngine;
