@@ -50,7 +50,7 @@ public class UnitValue {
 
     public UnitValue(ObscuredLong in_value)
     {
-        realValue = (double)(long)in_value;
+        realValue = (long)in_value;
     }
 
     public UnitValue(double in_value)
@@ -93,7 +93,7 @@ public class UnitValue {
     /// </summary>
     public static string LongToRealMoneyValue(ObscuredDouble in_double)
     {
-        string current_value = System.Math.Truncate((double)in_double).ToString("F0");
+        string current_value = System.Math.Truncate(in_double).ToString("F0");
 
         string real_value = string.Empty;
         string float_value = string.Empty;
@@ -187,7 +187,7 @@ public class UnitValue {
     /// </summary>
     public static string LongToFullRealMoneyValue(ObscuredDouble in_double)
     {
-        string current_value = System.Math.Truncate((double)in_double).ToString("F0");
+        string current_value = System.Math.Truncate(in_double).ToString("F0");
 
         string real_value = string.Empty;
 
