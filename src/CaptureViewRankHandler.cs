@@ -605,9 +605,8 @@ public class CaptureViewRankHandler : MonoBehaviour
                 }
 
             }
-
-            DisableLoading();
         }
+        DisableLoading();
     }
 
     private IEnumerator ConnectDatabaseToLoadMyRankData(ObscuredInt in_type)

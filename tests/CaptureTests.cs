@@ -244,6 +244,15 @@ public class CaptureTests : GameTest
 		rank.ChangeCharacterIconButton(5);
 		Assert.Equal(5, (int)GameData.localPlayerInfoMap[0].getUserIcon());
 		Assert.Same(InterfaceManager.getCharacterIconSprite(5), rank.boxes[2].iconImage.sprite);
+
+		// The server goes away after taking the entry and before the list is asked for: the
+		// spinner stops and the buttons answer again.
+		GameData.AddCaptureAttackPoint(1);
+		rank.PressedSubViewButton(0);
+		using (HttpClient client = new HttpClient())
+			for (int i = 0; i < 500 && !client.GetStringAsync(server.url + "/any/capturemapattacker_get.php").Result.Contains(",301,"); i++) Thread.Sleep(5);
+		server.Stop();
+		RunUntil(() => !rank.loadingImage.gameObject.activeSelf);
 	}
 
 	[Fact]
