@@ -395,17 +395,16 @@ public class UnitValue {
     }
 
     /// <summary>
-    /// Each pass squares the running value, so the result is the base raised to 2 to the power of
-    /// the exponent. For example 3 with exponent 2 gives 81. An exponent of 0 or less returns the
-    /// base unchanged.
+    /// The value starts at the base and each pass from 1 up to the exponent multiplies the base in
+    /// once more, so 3 with exponent 2 gives 9. An exponent of 0 or less returns the base unchanged.
     /// </summary>
     public static UnitValue operator ^(UnitValue in_value_a, int in_value_b)
     {
         ObscuredDouble ret_double = in_value_a.realValue;
 
-        for(int i = 0; i < in_value_b; ++i)
+        for(int i = 1; i < in_value_b; ++i)
         {
-            ret_double = ret_double * ret_double;
+            ret_double = ret_double * in_value_a.realValue;
         }
 
         return new UnitValue(ret_double);
@@ -415,9 +414,9 @@ public class UnitValue {
     {
         ObscuredDouble ret_double = in_value_a.realValue;
 
-        for(int i = 0; i < in_value_b; ++i)
+        for(int i = 1; i < in_value_b; ++i)
         {
-            ret_double = ret_double * ret_double;
+            ret_double = ret_double * in_value_a.realValue;
         }
 
         return new UnitValue(ret_double);
@@ -434,9 +433,9 @@ public class UnitValue {
         ObscuredInt floor_part = Mathf.FloorToInt(in_value_b);
         ObscuredFloat remain_part = in_value_b - floor_part;
 
-        for(int i = 0; i < in_value_b; ++i)
+        for(int i = 1; i < in_value_b; ++i)
         {
-            ret_double = ret_double * ret_double;
+            ret_double = ret_double * in_value_a.realValue;
         }
 
         return new UnitValue(ret_double + ret_double * (float)remain_part);
@@ -449,9 +448,9 @@ public class UnitValue {
         ObscuredInt floor_part = Mathf.FloorToInt(in_value_b);
         ObscuredFloat remain_part = in_value_b - floor_part;
 
-        for(int i = 0; i < in_value_b; ++i)
+        for(int i = 1; i < in_value_b; ++i)
         {
-            ret_double = ret_double * ret_double;
+            ret_double = ret_double * in_value_a.realValue;
         }
 
         return new UnitValue(ret_double + ret_double * (float)remain_part);

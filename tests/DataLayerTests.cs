@@ -70,4 +70,12 @@ public class DataLayerTests : GameTest
 		Assert.Equal("-1.23<color=red>T</color>", new UnitValue(-1234567890123L).value);
 		Assert.Equal("-123.45<color=red>B</color>", new UnitValue(-123456789012L).value);
 	}
+
+	[Fact]
+	public void PowerMultipliesTheBaseOncePerExponentStep()
+	{
+		Assert.Equal(3.0, (double)(new UnitValue(3L) ^ 1).realValue);
+		Assert.Equal(9.0, (double)(new UnitValue(3L) ^ (CodeStage.AntiCheat.ObscuredTypes.ObscuredInt)2).realValue);
+		Assert.Equal(9.0, (double)(new UnitValue(3L) ^ 2f).realValue);
+	}
 }
