@@ -74,7 +74,7 @@ public class WeatherManager : MonoBehaviour
 	void SetDayTime(DayTime in_type) {
 		dayTime = in_type;
 		switch (in_type) {
-		case DayTime.Afternoon:
+		case DayTime.Night:
 			lighting.enabled = false;
 			SpriteRenderer temp = TowerViewHandler.instance.groundImage;
 			Color tempColor = new Color (0.2f, 0.2f, 0.2f);
@@ -90,7 +90,7 @@ public class WeatherManager : MonoBehaviour
 				}
 			}
 			break;
-		case DayTime.Night:
+		case DayTime.Afternoon:
 			lighting.enabled = true;
 			SpriteRenderer temp2 = TowerViewHandler.instance.groundImage;
 			Color tempColor2 = Color.white;
